@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
-using ALRELIA.ValteVex.Logic;
 using System.Collections.Generic;
 
 namespace ValteVex
@@ -18,7 +17,8 @@ namespace ValteVex
     {
         #region MilliDiamonds
 
-        private static string GetMKMilliDiamondPrice(string shape, string clarityfrom, string clarityto, string colorfrom, string colorto, double weightfrom, double weighto)
+        [WebMethod]
+        public string GetMKMilliDiamondPrice(string shape, string clarityfrom, string clarityto, string colorfrom, string colorto, double weightfrom, double weighto)
         {
             string Result = "Color,Clarity,Weight Range,Size,Price" + System.Environment.NewLine;
 
@@ -136,7 +136,8 @@ namespace ValteVex
 
         #region Market Reports
 
-        private static string GetMarketMemoNotYetOpenFromDB()
+        [WebMethod]
+        public string GetMarketMemoNotYetOpenFromDB()
         {
             string Result = "Auction;AuctionDate;Location;Lots Offer;Lots Sold;% Sold;Sale Total" + System.Environment.NewLine;
 
@@ -168,7 +169,8 @@ namespace ValteVex
             return Result;
         }
 
-        private static string GetMarketMemoAlreadyOpenFromDB()
+        [WebMethod]
+        public string GetMarketMemoAlreadyOpenFromDB()
         {
             string Result = "Auction;AuctionDate;Location;Lots Offer;Lots Sold;% Sold;Sale Total" + System.Environment.NewLine;
 
@@ -211,7 +213,8 @@ namespace ValteVex
 
         #region ColoredGems
 
-        private static string GetMKColorGemPrice(string Gemstone)
+        [WebMethod]
+        public string GetMKColorGemPrice(string Gemstone)
         {
             SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
             oConn.Open();
@@ -304,7 +307,8 @@ namespace ValteVex
 
         #region Auction Colored Gemstone Records
 
-        private static string GetMKAuctionColorGemStone(DateTime AuctionDateFrom, DateTime AuctionDateTo, string Location, int LotFrom, int LotTo, string GemStoneType, double WeightFrom, double WeightTo, int PriceSearchOption, double PriceFrom, double PriceTo
+        [WebMethod]
+        public string GetMKAuctionColorGemStone(DateTime AuctionDateFrom, DateTime AuctionDateTo, string Location, int LotFrom, int LotTo, string GemStoneType, double WeightFrom, double WeightTo, int PriceSearchOption, double PriceFrom, double PriceTo
             , string Auction, string Shape, string Designer, string Enhancement, string CountryOrigin, string ItemType, string SortColumn, int ASC)
         {
             string Result = "CountryOfOrigin;AuctionDate;Location;Lot;ItemType;ItemDescription;Designer;GemstoneType;Shape;Weight;Color;Hue;Tone;Enhancement;Clarity;Cert;CertNumber;PricePerCara;TotalPrice;LowEstimatePrice;HighEstimatePrice;Auction;SellNumber;Comments" + System.Environment.NewLine;

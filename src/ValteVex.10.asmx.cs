@@ -1,4 +1,3 @@
-using ALRELIA.ValteVex.Logic;
 using System;
 using System.Web;
 using System.Web.Services;
@@ -10,7 +9,8 @@ namespace ValteVex
 {
     public partial class ValteVex : System.Web.Services.WebService
     {
-        private string GetAuctionColorGemstoneLocationFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneLocationFilterDB()
         {
             string s = "All" + Environment.NewLine;
             try
@@ -40,7 +40,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionColorGemstoneEnhancementFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneEnhancementFilterDB()
         {
             string s = "All" + Environment.NewLine;
             try
@@ -70,7 +71,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondShapeFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondShapeFilterDB()
         {
             string s = "All" + Environment.NewLine;
 
@@ -101,7 +103,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondLocationFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondLocationFilterDB()
         {
             string s = "All" + Environment.NewLine;
 
@@ -132,7 +135,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondDominantFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondDominantFilterDB()
         {
             string s = "";
 
@@ -163,7 +167,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionYearFilterDB(int customerType)
+        [WebMethod]
+        public string GetAuctionYearFilterDB(int customerType)
         {
             string s = "";
 
@@ -183,7 +188,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondDesignerFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondDesignerFilterDB()
         {
             string s = "All" + Environment.NewLine;
 
@@ -214,7 +220,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondColorIntensityFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondColorIntensityFilterDB()
         {
             string s = "All" + Environment.NewLine;
 
@@ -245,7 +252,8 @@ namespace ValteVex
             return s;
         }
 
-        private string GetAuctionFancyColorDiamondAuctionFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondAuctionFilterDB()
         {
             string s = "All" + Environment.NewLine;
 
@@ -276,7 +284,8 @@ namespace ValteVex
             return s;
         }
 
-        private bool UpdateUserPassword(string Username,
+        [WebMethod]
+        public bool UpdateUserPassword(string Username,
             string OldPassword,
             string NewPassword
             )
@@ -340,7 +349,8 @@ namespace ValteVex
             return Success;
         }
 
-        private bool UpdateUserSubscription(string UserName,
+        [WebMethod]
+        public bool UpdateUserSubscription(string UserName,
             int MonthExtension,
             int ExtensionBasingOnCurrentDate,
             int NumberOfCopy,
@@ -438,7 +448,8 @@ namespace ValteVex
             return Success;
         }
 
-        private bool CreateNewAccount(string UserName,
+        [WebMethod]
+        public bool CreateNewAccount(string UserName,
             string Password,
 
             string CompanyName,

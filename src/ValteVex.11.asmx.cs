@@ -6,15 +6,14 @@ using System.Security;
 using System.Web;
 using System.Security.Cryptography;
 using System.Web.Services;
-using ALRELIA.ValteVex.Logic;
 using System.Web.Services.Protocols;
 
 namespace ValteVex
 {
     [WebService(Namespace = "http://gemmarket.example/")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+    [WebServiceBinding(ConformsTo = WsiProfiles.None)]
     [System.ComponentModel.ToolboxItem(false)]
-    public class ValteVex : System.Web.Services.WebService
+    public partial class ValteVex : System.Web.Services.WebService
     {
         public ValteVex() { }
 
@@ -37,6 +36,7 @@ namespace ValteVex
                 set { _Password = value; }
             }
         }
+        public AuthSoapHd AuthHeader;
         /// <summary>
         /// Read once per service instance when the instance is created. The value is null when the
         /// CertImagesLocation key is absent from appSettings.
@@ -52,7 +52,8 @@ namespace ValteVex
         /// rather than keeping the old value. It returns true when the statement ran without
         /// throwing and false on any exception.
         /// </summary>
-        bool UpdateExistAccount(string UserName, string CompanyName, string TypeOfBusiness, string ContactFirstName, string ContactLastName, string BillingCompanyName, string BillingContactName, string BillingStreetAddress, string BillingAddress2, string BillingCity, string BillingState, string BillingZip, string BillingCountry, string ShippingCompanyName, string ShippingContactName, string ShippingStreetAddress, string ShippingAddress2, string ShippingCity, string ShippingState, string ShippingZip, string ShippingCountry, string Phone, string Fax, string Email, string Comment, int SubscriberType)
+        [WebMethod]
+        public bool UpdateExistAccount(string UserName, string CompanyName, string TypeOfBusiness, string ContactFirstName, string ContactLastName, string BillingCompanyName, string BillingContactName, string BillingStreetAddress, string BillingAddress2, string BillingCity, string BillingState, string BillingZip, string BillingCountry, string ShippingCompanyName, string ShippingContactName, string ShippingStreetAddress, string ShippingAddress2, string ShippingCity, string ShippingState, string ShippingZip, string ShippingCountry, string Phone, string Fax, string Email, string Comment, int SubscriberType)
         {
             bool functionReturnValue = false;
             try

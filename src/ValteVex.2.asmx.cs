@@ -19,7 +19,8 @@ namespace ValteVex
         /// header, one row per price record, and any placeholder rows. It is "" when a bound is
         /// unknown or a range is reversed, and the exception message if anything throws.
         /// </summary>
-        private string GetMKColorlessDiamondPrice(string shape, 
+        [WebMethod(MessageName = "GetMKColorlessDiamondPriceHistory")]
+        public string GetMKColorlessDiamondPrice(string shape, 
                                                     string clarityfrom, string clarityto,
                                                     string colorfrom, string colorto, 
                                                     double weightfrom, double weighto, 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web;
 using System.Web.Services;
-using ALRELIA.ValteVex.Logic;
 using System.Drawing;
 using System.Data.SqlClient;
 using System.Data;
@@ -16,7 +15,8 @@ namespace ValteVex
      /// </summary>
      /// <param name="CertNumber">Certificate Number</param>
      /// <returns>Return object contains all information for a certificate</returns>
-        private static string GetCertificateDetailFromDB(string CertNumber)
+        [WebMethod]
+        public string GetCertificateDetailFromDB(string CertNumber)
         {
             // Only the last of these three assignments takes effect. When no row matches, that
             // comma-separated header is the whole result. Every branch below replaces it with its

@@ -7,8 +7,6 @@ using System.Data.SqlClient;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Web.Services;
-using ALRELIA.ValteVex.Logic;
-using ValteVex.AuctionCatalogRepeater;
 
 namespace ValteVex
 {
@@ -41,7 +39,8 @@ namespace ValteVex
         /// per-carat price are written one after another, and only the first of them shows the
         /// prices. If anything throws, the whole result is the exception message instead.
         /// </summary>
-        private static string GetMKAuctionColorlessDiamond(DateTime AuctionDateFrom,
+        [WebMethod]
+        public string GetMKAuctionColorlessDiamond(DateTime AuctionDateFrom,
             DateTime AuctionDateTo, string Location, int LotFrom, int LotTo, string ItemType, string Shape,
             double WeightFrom, double WeightTo, string ColorFrom, string ColorTo, string ClarityFrom,
             string ClarityTo, int PriceSearchOption, double PriceFrom, double PriceTo, string Auction, string Designer, string SortColumn, int ASC)

@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.Services;
 using System.Data.SqlClient;
 using System.Globalization;
-using ValteVex.Logic;
 
 namespace ValteVex
 {
@@ -106,7 +105,8 @@ namespace ValteVex
             return result;
         }
 
-        private static string GetMKAuctionFancyColorDiamond(DateTime AuctionDateFrom, DateTime AuctionDateTo, string Location, int LotFrom, int LotTo, string Designer, double WeightFrom, double WeightTo, int PriceSearchOption, double PriceFrom, double PriceTo, string Auction, string Shape, string ColorIntensity, string Dominant, string ClarityFrom, string ClarityTo, string ItemType, string SortColumn, int ASC)
+        [WebMethod]
+        public string GetMKAuctionFancyColorDiamond(DateTime AuctionDateFrom, DateTime AuctionDateTo, string Location, int LotFrom, int LotTo, string Designer, double WeightFrom, double WeightTo, int PriceSearchOption, double PriceFrom, double PriceTo, string Auction, string Shape, string ColorIntensity, string Dominant, string ClarityFrom, string ClarityTo, string ItemType, string SortColumn, int ASC)
         {
             string result = "LongColor;Level;Intensity;Dominant;AuctionDate;Auction;Location;Lot;ItemType;ItemDescription;Shape;Weight;Clarity;Cert;CertNumber;PricePerCara;TotalPrice;LowEstimatePrice;HighEstimatePrice;Designer;Comments;SellerNumber" + Environment.NewLine;
 

@@ -7,10 +7,7 @@ using System.IO;
 
 namespace ValteVex
 {
-    [WebService(Namespace = "http://www.gemservice.example/")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [System.ComponentModel.ToolboxItem(false)]
-    public class ValteVex : System.Web.Services.WebService
+    public partial class ValteVex : System.Web.Services.WebService
     {
         /// <summary>
         /// This extension is used for the certificate image link when the top image is missing, and
@@ -63,7 +60,7 @@ namespace ValteVex
             cmd.CommandType = CommandType.Text;
             // The level, color and clarity must all match one row. When several rows match, only
             // the first row the reader returns is used, and the query sets no order.
-            cmd.CommandText = "SELECT [FactorPC] FROM [BlueFluorescenceFactor] Where [BlueFliorescenceLevel] = @BlueFliorescenceLevel AND ([ColorFromID] >= @ColorID AND [ColorToID] <= @ColorID) AND ([ClarityFromID] >= @ClarityID AND [ClarityToID] <= @ClarityID)";
+            cmd.CommandText = "SELECT [FactorPC] FROM [BlueFluorescenceFactor] Where [BlueFliorescenceLevel] = @BlueFliorescenceLevel AND ([ColorFromID] <= @ColorID AND [ColorToID] >= @ColorID) AND ([ClarityFromID] <= @ClarityID AND [ClarityToID] >= @ClarityID)";
             cmd.Parameters.Add(new SqlParameter("@BlueFliorescenceLevel", Fluorescence));
             cmd.Parameters.Add(new SqlParameter("@ColorID", ColorID));
             cmd.Parameters.Add(new SqlParameter("@ClarityID", ClarityID));
@@ -83,7 +80,8 @@ namespace ValteVex
         /// This method builds the sapphire CSV for one client, with rows in newest-first print date
         /// order. It returns only the header line when nothing matches.
         /// </summary>
-        private string GetSapphireReport(string cid, DateTime StartDate, DateTime EndDate)
+        [WebMethod]
+        public string GetSapphireReport(string cid, DateTime StartDate, DateTime EndDate)
         {
             // The header has 18 columns. Rows written by the else branch carry only 15 fields.
             string retString = "Cert No,Cert Printed Date,Weight,Shape,Length,Width,Depth,Laser Inscription,Gemstone Variety,Gemstone Species,Treatment,Color,Attribute,Value,Certificate Link,Top Image Link,Sarin Image Link,UV-VIS Image Link" + Environment.NewLine;
@@ -213,7 +211,8 @@ namespace ValteVex
         /// This method builds the diamond CSV for one client, with rows in newest-first print date
         /// order. It returns only the header line when nothing matches.
         /// </summary>
-        private string GetALRELIALabReport(string cid, DateTime StartDate, DateTime EndDate)
+        [WebMethod]
+        public string GetALRELIALabReport(string cid, DateTime StartDate, DateTime EndDate)
         {
             // The header has 29 columns, and each row below must write the same 29 fields in this
             // order.

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Drawing;
 using System.Web;
 using System.Web.Services;
+using System.Web.Services.Protocols;
 
 
 namespace ValteVex
@@ -15,8 +16,13 @@ namespace ValteVex
         /// unknown certificate number returns the header alone, and only the first matching row is
         /// used.
         /// </summary>
-        private string GetALRELIAGradingData(string CertNumber)
+        [WebMethod]
+        [SoapHeader("AuthHeader")]
+        public string GetALRELIAGradingData(string CertNumber)
         {
+            // Each request is logged with the caller's SOAP header user name; a call without the
+            // header logs no user.
+            InsertLog(AuthHeader == null ? null : AuthHeader.UserName, CertNumber);
             string returnstring = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br,Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video,PDF File Link" + Environment.NewLine;
             SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_DB_PASSWORD;");
             conn.Open();
@@ -159,7 +165,8 @@ namespace ValteVex
         /// Gemstone form of the report: one header line and at most one row, with image links
         /// included only when the image can be fetched.
         /// </summary>
-        private string GetALRELIAGemGradingData(string CertNumber)
+        [WebMethod]
+        public string GetALRELIAGemGradingData(string CertNumber)
         {
             string returnstring = "Cert No.,CertPrintDate,Weight,Shape,Length,Width,Depth,L/W Ratio,Laser Inscription,Gemstone Variety,Gemstone Species,Gemstone Treatment,Gem Color,Geographic Origin,Transparency,Source Type,Certificate URL,Top Image URL,UV-VIS URL,Sarin Image URL,Gemprint Image URL" + Environment.NewLine;
             SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_DB_PASSWORD;");

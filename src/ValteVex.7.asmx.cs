@@ -7,10 +7,7 @@ namespace ValteVex
     using System.IO;
 
     #region Class ValteVex
-    [WebService(Namespace = "http://www.gemservice.example/")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [System.ComponentModel.ToolboxItem(false)]
-    public class ValteVex : System.Web.Services.WebService
+    public partial class ValteVex : System.Web.Services.WebService
     {
 
         /// <summary>
@@ -18,7 +15,8 @@ namespace ValteVex
         /// line, then one data line if a record exists. If nothing matches, only the header line is
         /// returned.
         /// </summary>
-        private string GetALRELIAGradingDataNew(string CertNumber, double Weight)
+        [WebMethod]
+        public string GetALRELIAGradingDataNew(string CertNumber, double Weight)
         {
             // The column order here must match the order of the values joined in both row-building
             // branches below. Moving a name in one place without the other shifts every later

@@ -6,14 +6,10 @@ using System.Web;
 using System.Web.Services;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
-using ALRELIA.ValteVex.Logic;
 
 namespace ValteVex
 {
-    [WebService(Namespace = "http://webservice.example/")]
-    [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-    [System.ComponentModel.ToolboxItem(false)]
-    public class ValteVex : System.Web.Services.WebService
+    public partial class ValteVex : System.Web.Services.WebService
     {
         #region ALRELIA
 
@@ -22,7 +18,8 @@ namespace ValteVex
         /// date falls in the range, newest first. The header's column count must match every row
         /// the loop appends: 24 grading fields plus 11 link fields, and one more for client 2714.
         /// </summary>
-        private string GetALRELIAGradingDataReport(string cid, DateTime StartDate, DateTime EndDate)
+        [WebMethod]
+        public string GetALRELIAGradingDataReport(string cid, DateTime StartDate, DateTime EndDate)
         {
             string ret = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br," +
                         "Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video" + System.Environment.NewLine;
@@ -220,7 +217,8 @@ namespace ValteVex
 
         #region METAL PRICE
 
-        private string GetLatestMetalPriceFromDB()
+        [WebMethod]
+        public string GetLatestMetalPriceFromDB()
         {
             // Fields are separated by semicolons because the currency-formatted prices can contain
             // commas as thousands separators, for example 1,234.50.
@@ -310,7 +308,8 @@ namespace ValteVex
         /// Returns the last stored price of each metal for every weekday from DateFrom to DateTo
         /// inclusive. For a Monday-to-Friday range that is up to 20 rows (5 days times 4 metals).
         /// </summary>
-        private string GetLatestMetalPriceFromDB(string DateFrom, string DateTo)
+        [WebMethod(MessageName = "GetLatestMetalPriceFromDBByDateRange")]
+        public string GetLatestMetalPriceFromDB(string DateFrom, string DateTo)
         {
             string ret = "Metal;MetalDate;MetalTime;BidPrice;AskPrice;Change $;Change %" + System.Environment.NewLine;
 
@@ -430,7 +429,8 @@ namespace ValteVex
         /// Returns a semicolon-separated header plus at most one subscriber row. An unknown user
         /// name yields the header alone.
         /// </summary>
-        private string GetUserSubscriptionDetail(string Username)
+        [WebMethod]
+        public string GetUserSubscriptionDetail(string Username)
         {
             string ret = "User Name;Company Name;Expiration Date;Number Of Copy;Billing Company Name;Billing Contact Name;Billing Street Address;Billing Street Address Line2;Billing City;Billing State;Billing Zip;Billing Country;SubscriberType" + System.Environment.NewLine;
             try

@@ -7,7 +7,8 @@ namespace ValteVex
 
     public partial class ValteVex : System.Web.Services.WebService
     {
-        private bool DoesUserNameExist(string Username)
+        [WebMethod]
+        public bool DoesUserNameExist(string Username)
         {
             bool found = false;
             try
@@ -42,7 +43,8 @@ namespace ValteVex
             return found;
         }
 
-        private string GetUserDetailfromDB(string Username, string Password)
+        [WebMethod]
+        public string GetUserDetailfromDB(string Username, string Password)
         {
             string res = "User Name;Password;Company Name;Type Of Business;Contact First Name;Contact Last Name;Billing Company Name;Billing Contact Name;" +
 
@@ -125,7 +127,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetUserDetailfromDBOnlyByName(string Username)
+        [WebMethod]
+        public string GetUserDetailfromDBOnlyByName(string Username)
         {
             string res = "User Name;Password;Company Name;Type Of Business;Contact First Name;Contact Last Name;Billing Company Name;Billing Contact Name;" +
 
@@ -208,7 +211,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetGoingToExpireUser(int dayToExpire)
+        [WebMethod]
+        public string GetGoingToExpireUser(int dayToExpire)
         {
             string res = "User Name;Password;Company Name;Type Of Business;Contact First Name;Contact Last Name;Email;Expiration Date" + Environment.NewLine;
 
@@ -253,7 +257,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetExactlyDayExpireUser(int dayToExpire)
+        [WebMethod]
+        public string GetExactlyDayExpireUser(int dayToExpire)
         {
             string res = "User Name;Password;Company Name;Type Of Business;Contact First Name;Contact Last Name;Email;Expiration Date" + Environment.NewLine;
 
@@ -300,7 +305,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorlessDiamondLocationFilterDB()
+        [WebMethod]
+        public string GetAuctionColorlessDiamondLocationFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -338,7 +344,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorlessDiamondAuctionFilterDB()
+        [WebMethod]
+        public string GetAuctionColorlessDiamondAuctionFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -376,7 +383,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorlessDiamondDesignerFilterDB()
+        [WebMethod]
+        public string GetAuctionColorlessDiamondDesignerFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -414,7 +422,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorlessDiamondShapeFilterDB()
+        [WebMethod]
+        public string GetAuctionColorlessDiamondShapeFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -452,7 +461,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorlessDiamondItemTypeFilterDB()
+        [WebMethod]
+        public string GetAuctionColorlessDiamondItemTypeFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -490,7 +500,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneItemTypeFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneItemTypeFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -528,7 +539,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionFancyColorDiamondItemTypeFilterDB()
+        [WebMethod]
+        public string GetAuctionFancyColorDiamondItemTypeFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -566,7 +578,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneAuctionFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneAuctionFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -604,7 +617,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneDesignerFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneDesignerFilterDB()
         {
             string res = "All" + Environment.NewLine;
 
@@ -642,7 +656,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneCountryOriginFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneCountryOriginFilterDB()
         {
             string res = "All" + Environment.NewLine;
             try
@@ -679,7 +694,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneGemstoneFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneGemstoneFilterDB()
         {
             string res = "";
             try
@@ -716,7 +732,8 @@ namespace ValteVex
             return res;
         }
 
-        private string GetAuctionColorGemstoneShapeFilterDB()
+        [WebMethod]
+        public string GetAuctionColorGemstoneShapeFilterDB()
         {
             string res = "All" + Environment.NewLine;
             try

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Services;
 using System.Data;
 using System.Data.SqlClient;
-using ALRELIA.ValteVex.Logic;
 
 namespace ValteVex
 {
@@ -47,7 +46,8 @@ namespace ValteVex
 
             }
         }
-        private string GetMKColorlessDiamondPrice(string shape, string clarityfrom, string clarityto, string colorfrom, string colorto, double weightfrom, double weighto, string cutgrade, string bluefluorescence)
+        [WebMethod]
+        public string GetMKColorlessDiamondPrice(string shape, string clarityfrom, string clarityto, string colorfrom, string colorto, double weightfrom, double weighto, string cutgrade, string bluefluorescence)
         {
             string strReturn = "Color,Clarity,Weight Range,Low Price,High Price" + System.Environment.NewLine;
             SqlConnection cnMM = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
@@ -149,9 +149,9 @@ namespace ValteVex
                 commaString = commaString.Substring(0, commaString.Length - 1);
                 commaString = commaString + ")";
 
-                // The date filter is appended after AND and already ends with its own ORDER BY, so
-                // this adds a second ORDER BY clause to the statement.
-                string sevenDayInString = GetColorlessDiamondLatestDateRange(shape) + " order by bf.DisplayWeightRangeID, ColorID, ClarityID";
+                // The date filter is appended after AND and already ends with the statement's
+                // ORDER BY.
+                string sevenDayInString = GetColorlessDiamondLatestDateRange(shape);
 
                 cmdMM.CommandText = "SELECT bf.[FinalLowPrice]" + System.Environment.NewLine +
                                     "    ,bf.[FinalHighPrice]" + System.Environment.NewLine +
@@ -208,6 +208,40 @@ namespace ValteVex
             }
             cnMM.Close();
 
+            return strReturn;
+        }
+        private string GetColorlessDiamondLatestDateRange(string shape)
+        {
+            string strReturn = "";
+
+            SqlConnection cnMM = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+            cnMM.Open();
+            SqlCommand cmdMM = new SqlCommand();
+            cmdMM.Connection = cnMM;
+            cmdMM.CommandType = CommandType.Text;
+            cmdMM.CommandText = @"SELECT Top 1 [DateAdded] From [ColorlessDiamondSourcePrice] as p
+                                              Left join [DiamondShape] as sh on sh.RecID = p.ShapeID
+                                              Where sh.ShapeName = @ShapeName
+                                              Order by [DateAdded] desc";
+            cmdMM.Parameters.Add(new SqlParameter("@ShapeName", shape));
+            SqlDataReader drMM = cmdMM.ExecuteReader();
+            string latestFromDate = "";
+
+            string vv2 = "";
+            if (drMM.Read())
+            {
+                latestFromDate = DateTime.Parse(drMM["DateAdded"].ToString()).ToShortDateString();
+                vv2 = DateTime.Parse(drMM["DateAdded"].ToString()).AddMonths(1).ToShortDateString();
+            }
+            drMM.Close();
+            cnMM.Close();
+
+            // Same filter as GetColorlessDiamondThatYearLatestDateRange, for the calendar month of
+            // the shape's latest price date over all years.
+            string[] from = latestFromDate.Split('/');
+            string[] to = vv2.Split('/');
+
+            strReturn = "(sr.[DateAdded] > '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             return strReturn;
         }
         private string GetColorlessDiamondThatYearLatestDateRange(string shape, DateTime date)

@@ -16,7 +16,8 @@ namespace ValteVex
         /// Returns false when any step throws or the address fails the check, so false can still
         /// mean the row was stored.
         /// </summary>
-        private static bool UploadCustomerHardCopyRequestToDB(string CertNumber, string weight, string PurchaseDate, string RecieptNumber,
+        [WebMethod]
+        public bool UploadCustomerHardCopyRequestToDB(string CertNumber, string weight, string PurchaseDate, string RecieptNumber,
             string Store, string Price, string FirstName, string LastName, string Address1, string Address2, string City, string State,
             string ZipCode, string Country, string Phone, string Email)
         {
