@@ -697,7 +697,7 @@ namespace ValteVex
         [WebMethod]
         public string GetAuctionColorGemstoneGemstoneFilterDB()
         {
-            string res = "";
+            string res = "All" + Environment.NewLine;
             try
             {
                 SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
