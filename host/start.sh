@@ -25,7 +25,7 @@ for db in MarketMonitor DiamondIDv2; do
   "$PGBIN/psql" -q -v ON_ERROR_STOP=1 -h 127.0.0.1 -p 55432 -U valtevex -d "$db" -f "$ROOT/stubs/tsql.sql" -f "$ROOT/db/$db.sql" >/dev/null
 done
 
-nohup python3 -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Debugging stdout \
+nohup /usr/bin/python3 -u -m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Debugging stdout \
   >"$RUN_DIR/mail.log" 2>&1 & echo $! >"$RUN_DIR/smtp.pid"
 nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:9181 \
   >"$RUN_DIR/fastcgi.log" 2>&1 & echo $! >"$RUN_DIR/fastcgi.pid"
