@@ -138,7 +138,7 @@ namespace ValteVex
         [WebMethod]
         public string GetAuctionFancyColorDiamondDominantFilterDB()
         {
-            string s = "All" + Environment.NewLine;
+            string s = "";
 
             try
             {

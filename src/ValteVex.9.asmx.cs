@@ -271,7 +271,7 @@ namespace ValteVex
                 cm.Connection = cn_mysql;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT * FROM [Subscribers]
-                                    Where [ExpirationDate] > @ExpireDateFrom AND [ExpirationDate] < @ExpireDateTo";
+                                    Where [ExpirationDate] >= @ExpireDateFrom AND [ExpirationDate] < @ExpireDateTo";
 
                 cm.Parameters.Add(new SqlParameter("@ExpireDateFrom", DateTime.Parse(DateTime.Now.ToShortDateString()).AddDays(dayToExpire)));
                 cm.Parameters.Add(new SqlParameter("@ExpireDateTo", DateTime.Parse(DateTime.Now.ToShortDateString()).AddDays(dayToExpire + 1)));
@@ -697,7 +697,7 @@ namespace ValteVex
         [WebMethod]
         public string GetAuctionColorGemstoneGemstoneFilterDB()
         {
-            string res = "All" + Environment.NewLine;
+            string res = "";
             try
             {
                 SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");

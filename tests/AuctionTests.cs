@@ -108,6 +108,9 @@ namespace ValteVex.Tests
                 Assert.Equal(new[] { "All", "Alpha", "Zeta" }, Lines(Post(method)));
         }
 
+        // These two lists have no "All" line: a caller picks one dominant colour or gemstone type.
+        static void AssertListWithoutAll(string method) => Assert.Equal(new[] { "Alpha", "Zeta" }, Lines(Post(method)));
+
         [Fact]
         public void ColorlessFilterListsGiveAllThenDistinctValues()
         {
@@ -117,21 +120,23 @@ namespace ValteVex.Tests
         }
 
         [Fact]
-        public void ColorGemstoneFilterListsGiveAllThenDistinctValues()
+        public void ColorGemstoneFilterListsGiveDistinctValues()
         {
             ListRows("AuctionColorGemstones", "Location,Enhancement,ItemType,Auction,Designer,CountryOfOrigin,GemstoneType,Shape");
             AssertLists("GetAuctionColorGemstoneLocationFilterDB", "GetAuctionColorGemstoneEnhancementFilterDB", "GetAuctionColorGemstoneItemTypeFilterDB",
                 "GetAuctionColorGemstoneAuctionFilterDB", "GetAuctionColorGemstoneDesignerFilterDB", "GetAuctionColorGemstoneCountryOriginFilterDB",
-                "GetAuctionColorGemstoneGemstoneFilterDB", "GetAuctionColorGemstoneShapeFilterDB");
+                "GetAuctionColorGemstoneShapeFilterDB");
+            AssertListWithoutAll("GetAuctionColorGemstoneGemstoneFilterDB");
         }
 
         [Fact]
-        public void FancyColorFilterListsGiveAllThenDistinctValues()
+        public void FancyColorFilterListsGiveDistinctValues()
         {
             ListRows("AuctionFancyColorDiamonds", "Shape,Location,Dominant,Designer,ColorIntensity,Auction,ItemType");
-            AssertLists("GetAuctionFancyColorDiamondShapeFilterDB", "GetAuctionFancyColorDiamondLocationFilterDB", "GetAuctionFancyColorDiamondDominantFilterDB",
+            AssertLists("GetAuctionFancyColorDiamondShapeFilterDB", "GetAuctionFancyColorDiamondLocationFilterDB",
                 "GetAuctionFancyColorDiamondDesignerFilterDB", "GetAuctionFancyColorDiamondColorIntensityFilterDB", "GetAuctionFancyColorDiamondAuctionFilterDB",
                 "GetAuctionFancyColorDiamondItemTypeFilterDB");
+            AssertListWithoutAll("GetAuctionFancyColorDiamondDominantFilterDB");
         }
     }
 }

@@ -101,12 +101,15 @@ namespace ValteVex.Tests
             Create("far", 1);
             Sql(MM, "UPDATE Subscribers SET ExpirationDate = @p0 WHERE UserName = 'in2'", DateTime.Today.AddDays(2).AddHours(12));
             Sql(MM, "UPDATE Subscribers SET ExpirationDate = @p0 WHERE UserName = 'on5'", DateTime.Today.AddDays(5).AddHours(12));
-            Sql(MM, "UPDATE Subscribers SET ExpirationDate = @p0 WHERE UserName = 'far'", DateTime.Today.AddDays(40));
             Assert.Equal(new[] { "in2", "on5" }, Lines(Post("GetGoingToExpireUser", ("dayToExpire", 10))).Skip(1).Select(l => l.Split(';')[0]).OrderBy(u => u));
             Assert.Equal(new[] { "in2" }, Lines(Post("GetGoingToExpireUser", ("dayToExpire", 3))).Skip(1).Select(l => l.Split(';')[0]));
             string[] exactly = Lines(Post("GetExactlyDayExpireUser", ("dayToExpire", 5)));
             Assert.Equal("User Name;Password;Company Name;Type Of Business;Contact First Name;Contact Last Name;Email;Expiration Date", exactly[0]);
             Assert.Equal(new[] { "on5;pw1;CompanyName of on5;TypeOfBusiness of on5;ContactFirstName of on5;ContactLastName of on5;Email of on5;" + DateTime.Today.AddDays(5).ToString("M/d/yyyy") }, exactly.Skip(1));
+            // far keeps the expiration CreateNewAccount stored: midnight of next month's last day.
+            int days = (new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1).AddMonths(2).AddDays(-1) - DateTime.Today).Days;
+            foreach (int n in new[] { days - 1, days, days + 1 })
+                Assert.Equal(n == days ? new[] { "far" } : new string[0], Lines(Post("GetExactlyDayExpireUser", ("dayToExpire", n))).Skip(1).Select(l => l.Split(';')[0]));
         }
     }
 }
