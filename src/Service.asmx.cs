@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data.SqlClient;
 using System.Data;
 using System.Web;
@@ -22,7 +23,7 @@ namespace ValteVex
         {
             string Result = "Color,Clarity,Weight Range,Size,Price" + System.Environment.NewLine;
 
-            SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
             SqlCommand drCMD = new SqlCommand();
@@ -141,7 +142,7 @@ namespace ValteVex
         {
             string Result = "Auction;AuctionDate;Location;Lots Offer;Lots Sold;% Sold;Sale Total" + System.Environment.NewLine;
 
-            SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
             SqlCommand drCMD = new SqlCommand();
@@ -174,7 +175,7 @@ namespace ValteVex
         {
             string Result = "Auction;AuctionDate;Location;Lots Offer;Lots Sold;% Sold;Sale Total" + System.Environment.NewLine;
 
-            SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
             SqlCommand drCMD = new SqlCommand();
@@ -216,7 +217,7 @@ namespace ValteVex
         [WebMethod]
         public string GetMKColorGemPrice(string Gemstone)
         {
-            SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
             SqlCommand drCMD = new SqlCommand();
@@ -317,7 +318,7 @@ namespace ValteVex
                 List<AuctionColorGemStoneData> acgList = new List<AuctionColorGemStoneData>();
                 Dictionary<String, List<AuctionColorGemStoneData>> acgDictionary = new Dictionary<string, List<AuctionColorGemStoneData>>();
 
-                SqlConnection oConn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 oConn.Open();
 
                 SqlCommand drCMD = new SqlCommand();
@@ -366,6 +367,7 @@ namespace ValteVex
                     @"SELECT *
                             FROM [AuctionColorGemstones]
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo
+                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo
                             And [Weight] >= @WeightFrom and [Weight] <= @WeightTo"
                             + priceFilter
                             + locationFilter
@@ -381,6 +383,8 @@ namespace ValteVex
                 drCMD.Parameters.Clear();
                 drCMD.Parameters.Add(new SqlParameter("@AuctionDateFrom", AuctionDateFrom));
                 drCMD.Parameters.Add(new SqlParameter("@AuctionDateTo", AuctionDateTo));
+                drCMD.Parameters.Add(new SqlParameter("@LotFrom", LotFrom));
+                drCMD.Parameters.Add(new SqlParameter("@LotTo", LotTo));
                 drCMD.Parameters.Add(new SqlParameter("@WeightFrom", WeightFrom));
                 drCMD.Parameters.Add(new SqlParameter("@WeightTo", WeightTo));
                 drCMD.Parameters.Add(new SqlParameter("@PriceFrom", PriceFrom));

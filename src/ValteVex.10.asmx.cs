@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Services;
 using System.Data.SqlClient;
@@ -15,7 +16,7 @@ namespace ValteVex
             string s = "All" + Environment.NewLine;
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -46,7 +47,7 @@ namespace ValteVex
             string s = "All" + Environment.NewLine;
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -78,7 +79,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -110,7 +111,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -142,7 +143,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -195,7 +196,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -227,7 +228,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -259,7 +260,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -293,7 +294,7 @@ namespace ValteVex
             bool Success = false;
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -368,7 +369,7 @@ namespace ValteVex
             bool Success = false;
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;
@@ -489,7 +490,7 @@ namespace ValteVex
             bool Success = false;
             try
             {
-                SqlConnection sqlCon = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection sqlCon = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 sqlCon.Open();
                 SqlCommand rCmd = new SqlCommand();
                 rCmd.Connection = sqlCon;

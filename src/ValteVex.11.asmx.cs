@@ -60,7 +60,7 @@ namespace ValteVex
             {
                 // Opens a fresh connection on each call with a fixed SQL login rather than Windows
                 // authentication.
-                SqlConnection Conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+                using SqlConnection Conn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 Conn.Open();
                 string sSQL = "";
                 // Each name in this statement must match a parameter added below. A placeholder
@@ -146,9 +146,7 @@ namespace ValteVex
                 // method still returns true. If UserName is not unique, every matching row is
                 // overwritten with the same values.
                 cmd.ExecuteNonQuery();
-                // The connection is closed only on the success path. If ExecuteNonQuery throws,
-                // control jumps to the catch and this line is skipped, so the connection is left
-                // open.
+                // If ExecuteNonQuery throws, the using declaration still closes the connection.
                 Conn.Close();
                 functionReturnValue = true;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web;
@@ -34,7 +35,7 @@ namespace ValteVex
             try
             {
                 // Each call opens its own connection.
-                SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+                using SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 conn.Open();
                 // One command object serves every query. CommandText and Parameters are swapped
                 // between steps, and only one reader is open at a time.

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Web;
 using System.Web.Services;
@@ -26,7 +27,7 @@ namespace ValteVex
             strItems = "Cert Number,LotNumber,CertPrintDate,shapecut,measurement,weight,color,clarity,CutGradeText,polish,Symmetry,Br_Grade_Text,opt_symmetry_text,HeartsGrade,ArrowsGrade,Lwratio,TotalDepthPC,TableSizePC,gridle,GirdleCondition,culet,CrownHeightPC,CrownAngle,PavilionDepthPC,PavilionAngle,fluorescence,ClarityGSInc,ClarityGsLoc,colortreatment,claritytreatment,ShowHardRequestFlag,comments,360URL,FullCertURL,PDFURL,TopImgURL,BottomImgURL,BrImgURL,SymImgURL,HeartImgURL,ArrowImgURL,SarinImgURL,InsImgURL,GPImgURL,UVVISImgURL,JWImageURL" + Environment.NewLine;
             string jpgfrontimg = "";
             string pdffile = "";
-            SqlConnection Conn = new SqlConnection("Data Source=.;Initial Catalog=DiamondIDv2;User ID=app_user;Password=<password>;Integrated Security=False");
+            SqlConnection Conn = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             // Open runs before the try block, so a connection failure reaches the caller instead
             // of becoming an empty string. Once the connection is open, the finally block always
             // closes it.

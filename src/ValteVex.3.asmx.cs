@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Data;
@@ -57,7 +58,7 @@ namespace ValteVex
                 Dictionary<string, List<AuctionColorlessDiamondData>> dictData = new Dictionary<string, List<AuctionColorlessDiamondData>>();
                 Dictionary<int, int> dict = new Dictionary<int, int>();
 
-                SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+                using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 con.Open();
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = con;
@@ -181,6 +182,7 @@ namespace ValteVex
                             Inner join [DiamondClarity] as cl on (a.[Clarity] = cl.[ClarityName] Or cl.[AltrName] like '%;' + a.[Clarity] + ';%')
                             Inner join [ColorlessDiamondColor] as c on (a.[Color] = c.[ColorName] Or c.[AltrName] like '%;' + a.[Color] + ';%')
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo 
+                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo
                             And [Weight] >= @WeightFrom and [Weight] <= @WeightTo and cl.[ClarityValue] >= @ClarityValueFrom and cl.[ClarityValue] <= @ClarityValueTo and c.[ColorValue] >= @ColorValueFrom and c.[ColorValue] <= @ColorValueTo
                             " + where2 + where4 + where5 +
                             where6 + where7 + where8 + strOrderBy +
@@ -189,6 +191,8 @@ namespace ValteVex
                 cmd.Parameters.Clear();
                 cmd.Parameters.Add(new SqlParameter("@AuctionDateFrom", AuctionDateFrom));
                 cmd.Parameters.Add(new SqlParameter("@AuctionDateTo", AuctionDateTo));
+                cmd.Parameters.Add(new SqlParameter("@LotFrom", LotFrom));
+                cmd.Parameters.Add(new SqlParameter("@LotTo", LotTo));
                 cmd.Parameters.Add(new SqlParameter("@WeightFrom", WeightFrom));
                 cmd.Parameters.Add(new SqlParameter("@WeightTo", WeightTo));
                 cmd.Parameters.Add(new SqlParameter("@ColorValueFrom", ColorValueFrom));
@@ -394,7 +398,7 @@ namespace ValteVex
         {
             Dictionary<int, AuctionColorlessDiamondData> pairs = new Dictionary<int, AuctionColorlessDiamondData>();
 
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -406,13 +410,13 @@ namespace ValteVex
 
             cmd.CommandText = @"SELECT *
                         FROM [AuctionColorlessDiamonds] 
-                        where [Lot] = @Lot And [TotalPrice] = @TotalPrice";
+                        where [Lot] = @Lot And [TotalPrice] >= @TotalPrice And [TotalPrice] < @TotalPrice + 1";
 
             cmd.Parameters.Clear();
             cmd.Parameters.Add(new SqlParameter("@Lot", Lot));
-            // The total price goes to SQL as the formatted text without cents, for example
-            // "$1,234", not as a number.
-            cmd.Parameters.Add(new SqlParameter("@TotalPrice", TotalPrice));
+            // The total price goes to SQL as the parsed number of whole dollars, so any total
+            // from $1,234.00 up to $1,234.99 matches "$1,234".
+            cmd.Parameters.Add(new SqlParameter("@TotalPrice", Price));
 
             SqlDataReader dr = cmd.ExecuteReader();
             while (dr.Read())
@@ -508,7 +512,7 @@ namespace ValteVex
         {
             Dictionary<int, AuctionFancyColorDiamondData> pairs = new Dictionary<int, AuctionFancyColorDiamondData>();
 
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -518,11 +522,11 @@ namespace ValteVex
 
             cmd.CommandText = @"SELECT *
                         FROM [AuctionFancyColorDiamonds] 
-                        where [Lot] = @Lot And [TotalPrice] = @TotalPrice";
+                        where [Lot] = @Lot And [TotalPrice] >= @TotalPrice And [TotalPrice] < @TotalPrice + 1";
 
             cmd.Parameters.Clear();
             cmd.Parameters.Add(new SqlParameter("@Lot", Lot));
-            cmd.Parameters.Add(new SqlParameter("@TotalPrice", TotalPrice));
+            cmd.Parameters.Add(new SqlParameter("@TotalPrice", Price));
 
             SqlDataReader dr = cmd.ExecuteReader();
             while (dr.Read())

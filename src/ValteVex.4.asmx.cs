@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
@@ -14,7 +15,7 @@ namespace ValteVex
         {
             Dictionary<int, AuctionColorGemStoneData> result = new Dictionary<int, AuctionColorGemStoneData>();
 
-            using (SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;"))
+            using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString))
             {
                 conn.Open();
                 using (SqlCommand cmd = new SqlCommand())
@@ -25,10 +26,10 @@ namespace ValteVex
 
                     cmd.CommandText = "SELECT *\r\n" +
                         "                        FROM [AuctionColorGemstones] \r\n" +
-                        "                        where [Lot] = @Lot And [TotalPrice] = @TotalPrice";
+                        "                        where [Lot] = @Lot And [TotalPrice] >= @TotalPrice And [TotalPrice] < @TotalPrice + 1";
                     cmd.Parameters.Clear();
                     cmd.Parameters.Add(new SqlParameter("@Lot", Lot));
-                    cmd.Parameters.Add(new SqlParameter("@TotalPrice", TotalPrice));
+                    cmd.Parameters.Add(new SqlParameter("@TotalPrice", TotalPrice1));
 
                     using (SqlDataReader dr = cmd.ExecuteReader())
                     {
@@ -119,7 +120,7 @@ namespace ValteVex
                 if (WeightFrom > WeightTo || LotFrom > LotTo)
                     result = "";
 
-                using (SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;"))
+                using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString))
                 {
                     conn.Open();
                     using (SqlCommand cmd = new SqlCommand())
@@ -200,6 +201,7 @@ namespace ValteVex
                                 "                            FROM [AuctionFancyColorDiamonds] as a \r\n" +
                                 "                            Left join [DiamondClarity] as cl on (a.[Clarity] = cl.[ClarityName] Or cl.[AltrName] like '%;' + a.[Clarity] + ';%')\r\n" +
                                 "                            where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo \r\n" +
+                                "                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo\r\n" +
                                 "                            And [Weight] >= @WeightFrom and [Weight] <= @WeightTo and ((cl.[ClarityValue] >= @ClarityValueFrom and cl.[ClarityValue] <= @ClarityValueTo) Or a.[Clarity] = '')\r\n" +
                                 "                            " + priceSearchOption + locationFilter + designerFilter + shapeFilter + auctionFilter + colorIntensityFilter + dominantFilter + itemTypeFilter +
                                 sortItem;
@@ -207,6 +209,8 @@ namespace ValteVex
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@AuctionDateFrom", AuctionDateFrom));
                         cmd.Parameters.Add(new SqlParameter("@AuctionDateTo", AuctionDateTo));
+                        cmd.Parameters.Add(new SqlParameter("@LotFrom", LotFrom));
+                        cmd.Parameters.Add(new SqlParameter("@LotTo", LotTo));
                         cmd.Parameters.Add(new SqlParameter("@WeightFrom", WeightFrom));
                         cmd.Parameters.Add(new SqlParameter("@WeightTo", WeightTo));
                         cmd.Parameters.Add(new SqlParameter("@PriceFrom", PriceFrom));

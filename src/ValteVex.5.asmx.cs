@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Services;
 using System.Data.SqlClient;
@@ -24,7 +25,7 @@ namespace ValteVex
             // If no row matches the grade, the method returns 0, so an unknown grade means no
             // adjustment.
             double retPC = 0;
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -53,7 +54,7 @@ namespace ValteVex
         {
             // If no row matches, the method returns 0, which means no adjustment.
             double retPC = 0;
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -85,7 +86,7 @@ namespace ValteVex
         {
             // The header has 18 columns. Rows written by the else branch carry only 15 fields.
             string retString = "Cert No,Cert Printed Date,Weight,Shape,Length,Width,Depth,Laser Inscription,Gemstone Variety,Gemstone Species,Treatment,Color,Attribute,Value,Certificate Link,Top Image Link,Sarin Image Link,UV-VIS Image Link" + Environment.NewLine;
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -200,8 +201,8 @@ namespace ValteVex
                     Environment.NewLine;
                 }
             }
-            // The reader and connection are closed only on the normal path. If an exception is
-            // thrown earlier, they stay open until they are collected.
+            // If an exception is thrown earlier, the using declaration still closes the
+            // connection, and the reader with it.
             reader.Close();
             con.Close();
             return retString;
@@ -217,7 +218,7 @@ namespace ValteVex
             // The header has 29 columns, and each row below must write the same 29 fields in this
             // order.
             string retString = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Prop,Polish,Sym,Finish,Opt Sym,Opt Br%,Opt Br,OLP,Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink" + Environment.NewLine;
-            SqlConnection con = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=<password>;");
+            using SqlConnection con = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             con.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = con;
@@ -361,7 +362,7 @@ namespace ValteVex
                 @"http://www.certlab.example/Cert/CertSearch?certno=" + certnumber +
                 Environment.NewLine;
             }
-            // The reader and connection are closed only on the normal path, as in the sapphire
+            // The using declaration closes the connection on an exception, as in the sapphire
             // report.
             reader.Close();
             con.Close();

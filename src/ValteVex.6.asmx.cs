@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
@@ -24,7 +25,7 @@ namespace ValteVex
             // header logs no user.
             InsertLog(AuthHeader == null ? null : AuthHeader.UserName, CertNumber);
             string returnstring = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br,Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video,PDF File Link" + Environment.NewLine;
-            SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_DB_PASSWORD;");
+            using SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             conn.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;
@@ -154,8 +155,8 @@ namespace ValteVex
                     returnstring += RefNo + "," + CertNo + "," + Weight + "," + Shape + "," + Length + "," + Width + "," + Depth + "," + Depthpc + "," + Tablepc + "," + Crownangle + "," + Pavilionangle + "," + Girdle + "," + Culet + "," + Polish + "," + Sym + "," + OptSym + "," + OptBr + "," + Color + "," + Fluorescence + "," + Clarity + "," + Cutgrade + "," + Heartgrade + "," + Arrowgrade + "," + Comment + ",http://images.certimages.example/GCALimages/Certs/ALRELIA" + CertNo + ".jpg,http://images.certimages.example/ALRELIAImages/certs/g/" + CertNo + "g.jpg,http://images.certimages.example/ALRELIAImages/certs/p/" + CertNo + "p.gif,http://images.certimages.example/ALRELIAImages/certs/i/" + CertNo + "i.jpg,http://images.certimages.example/GCALimages/Certs/t/" + CertNo + "t.jpg,http://images.certimages.example/GCALimages/Certs/b/" + CertNo + "b.jpg,http://images.certimages.example/GCALimages/Certs/br/" + CertNo + "br.jpg,http://images.certimages.example/GCALimages/Certs/y/" + CertNo + "y.jpg,http://images.certimages.example/GCALimages/Certs/h/" + CertNo + "h.jpg,http://images.certimages.example/GCALimages/Certs/ar/" + CertNo + "ar.jpg,,http://images.certimages.example/GCALimages/Certs/ALRELIA" + CertNo + ".pdf" + Environment.NewLine;
                 }
             }
-            // The reader is closed before the connection. An exception earlier in the method skips
-            // both closes.
+            // The reader is closed before the connection. On an exception earlier in the method,
+            // the using declaration closes the connection and the reader with it.
             dr.Close();
             conn.Close();
 
@@ -169,7 +170,7 @@ namespace ValteVex
         public string GetALRELIAGemGradingData(string CertNumber)
         {
             string returnstring = "Cert No.,CertPrintDate,Weight,Shape,Length,Width,Depth,L/W Ratio,Laser Inscription,Gemstone Variety,Gemstone Species,Gemstone Treatment,Gem Color,Geographic Origin,Transparency,Source Type,Certificate URL,Top Image URL,UV-VIS URL,Sarin Image URL,Gemprint Image URL" + Environment.NewLine;
-            SqlConnection conn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_DB_PASSWORD;");
+            using SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             conn.Open();
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = conn;

@@ -1,6 +1,7 @@
 namespace ValteVex
 {
     using System;
+using System.Configuration;
     using System.Web.Services;
     using System.Data.SqlClient;
     using System.Data;
@@ -22,7 +23,7 @@ namespace ValteVex
             // branches below. Moving a name in one place without the other shifts every later
             // value under the wrong heading.
             string result = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br,Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video" + Environment.NewLine;
-            SqlConnection MyConnection = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_PASSWORD;");
+            using SqlConnection MyConnection = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
             MyConnection.Open();
             SqlCommand Command = new SqlCommand();
             Command.Connection = MyConnection;

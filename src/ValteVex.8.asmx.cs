@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
@@ -31,13 +32,9 @@ namespace ValteVex
                       "Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video,Barcode" + System.Environment.NewLine;
             }
 
-            // The connection and reader are closed only on the normal path at the end. No try
-            // block surrounds them.
-            System.Data.SqlClient.SqlConnection DIconn = new System.Data.SqlClient.SqlConnection("Data Source=localhost;" +
-                    "INITIAL CATALOG=DiamondIDv2;" +
-                    "Integrated Security=false;" +
-                    "User Id=sa;" +
-                    "Password=<password>;");
+            // No try block surrounds the connection and reader; the using declaration closes them
+            // on an exception.
+            using System.Data.SqlClient.SqlConnection DIconn = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
 
             DIconn.Open();
 
@@ -224,11 +221,7 @@ namespace ValteVex
             // commas as thousands separators, for example 1,234.50.
             string ret = "Metal;MetalDate;MetalTime;BidPrice;AskPrice;Change $;Change %" + System.Environment.NewLine;
 
-            System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection("Data Source=localhost;" +
-                    "INITIAL CATALOG=MarketMonitor;" +
-                    "Integrated Security=false;" +
-                    "User Id=MarketMonitorUser;" +
-                    "Password=<password>;");
+            using System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
 
             conn.Open();
 
@@ -325,11 +318,7 @@ namespace ValteVex
                     return ret;
                 }
 
-                System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection("Data Source=localhost;" +
-                        "INITIAL CATALOG=MarketMonitor;" +
-                        "Integrated Security=false;" +
-                        "User Id=MarketMonitorUser;" +
-                        "Password=<password>;");
+                using System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
 
                 conn.Open();
 
@@ -435,11 +424,7 @@ namespace ValteVex
             string ret = "User Name;Company Name;Expiration Date;Number Of Copy;Billing Company Name;Billing Contact Name;Billing Street Address;Billing Street Address Line2;Billing City;Billing State;Billing Zip;Billing Country;SubscriberType" + System.Environment.NewLine;
             try
             {
-                System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection("Data Source=localhost;" +
-                        "INITIAL CATALOG=MarketMonitor;" +
-                        "Integrated Security=false;" +
-                        "User Id=MarketMonitorUser;" +
-                        "Password=<password>;");
+                using System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
 
                 conn.Open();
                 System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();

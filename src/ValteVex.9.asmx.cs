@@ -1,6 +1,7 @@
 namespace ValteVex
 {
     using System;
+using System.Configuration;
     using System.Data.SqlClient;
     using System.Web;
     using System.Web.Services;
@@ -13,7 +14,7 @@ namespace ValteVex
             bool found = false;
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -55,7 +56,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -139,7 +140,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -218,7 +219,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -264,7 +265,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -312,7 +313,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -351,7 +352,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -390,7 +391,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -429,7 +430,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -468,7 +469,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -507,7 +508,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -546,7 +547,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -585,7 +586,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -624,7 +625,7 @@ namespace ValteVex
 
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -662,7 +663,7 @@ namespace ValteVex
             string res = "All" + Environment.NewLine;
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -700,7 +701,7 @@ namespace ValteVex
             string res = "";
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();
@@ -738,7 +739,7 @@ namespace ValteVex
             string res = "All" + Environment.NewLine;
             try
             {
-                SqlConnection cn_mysql = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_DB_PASSWORD;");
+                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 cn_mysql.Open();
 
                 SqlCommand cm = new SqlCommand();

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Services;
 using System.Data;
@@ -11,10 +12,10 @@ namespace ValteVex
         private void InsertLog(string User, string CertNumber)
         {
             // Any failure, including a failed connection, is swallowed so that logging never
-            // breaks the calling lookup. The connection is not closed on that path.
+            // breaks the calling lookup. The using declaration closes the connection on that path.
             try
             {
-                SqlConnection cn = new SqlConnection("Data Source=localhost;INITIAL CATALOG=DiamondIDv2;Integrated Security=false;User Id=sa;Password=YOUR_PASSWORD;");
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString);
                 cn.Open();
                 SqlCommand cmd = new SqlCommand();
                 cmd.Connection = cn;
@@ -50,7 +51,7 @@ namespace ValteVex
         public string GetMKColorlessDiamondPrice(string shape, string clarityfrom, string clarityto, string colorfrom, string colorto, double weightfrom, double weighto, string cutgrade, string bluefluorescence)
         {
             string strReturn = "Color,Clarity,Weight Range,Low Price,High Price" + System.Environment.NewLine;
-            SqlConnection cnMM = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+            using SqlConnection cnMM = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             cnMM.Open();
             SqlCommand cmdMM = new SqlCommand();
             cmdMM.Connection = cnMM;
@@ -214,7 +215,7 @@ namespace ValteVex
         {
             string strReturn = "";
 
-            SqlConnection cnMM = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+            using SqlConnection cnMM = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             cnMM.Open();
             SqlCommand cmdMM = new SqlCommand();
             cmdMM.Connection = cnMM;
@@ -252,7 +253,7 @@ namespace ValteVex
             DateTime frDate = DateTime.Parse(date.Year + "-01-01");
             DateTime toDate = DateTime.Parse(date.Year + "-12-31");
 
-            SqlConnection cnMM = new SqlConnection("Data Source=localhost;INITIAL CATALOG=MarketMonitor;Integrated Security=false;User Id=MarketMonitorUser;Password=YOUR_PASSWORD;");
+            using SqlConnection cnMM = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             cnMM.Open();
             SqlCommand cmdMM = new SqlCommand();
             cmdMM.Connection = cnMM;

@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Web;
 using System.Web.Services;
 using System.Data;
@@ -49,8 +50,8 @@ namespace ValteVex
             try
             {
                 // Upload to Database.
-                string CONNSTR = "Data Source=.;Initial Catalog=DiamondIDv2;User ID=DIDUser;Password=<password>;Integrated Security=False";
-                SqlConnection conn = new SqlConnection(CONNSTR);
+                string CONNSTR = ConfigurationManager.ConnectionStrings["DiamondIDv2"].ConnectionString;
+                using SqlConnection conn = new SqlConnection(CONNSTR);
                 conn.Open();
                 SqlCommand SQLCOM = new SqlCommand();
                 SQLCOM.Connection = conn;

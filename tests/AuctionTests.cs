@@ -25,8 +25,8 @@ namespace ValteVex.Tests
                 (7, '2016-01-05', 'Geneva', '105', 'Ring', '', '', 'Round', 1.50, 'G', 'VS2', 'GIA', '129', 1, 1, NULL, NULL, 'Christies', 'S1', '', false)");
         }
 
-        static string Colorless(string location = "All", int priceOption = 0, double priceFrom = 0, double priceTo = 0, double weightFrom = 0, double weightTo = 10) =>
-            Post("GetMKAuctionColorlessDiamond", ("AuctionDateFrom", "2015-01-01"), ("AuctionDateTo", "2015-12-31"), ("Location", location), ("LotFrom", 0), ("LotTo", 9999),
+        static string Colorless(string location = "All", int priceOption = 0, double priceFrom = 0, double priceTo = 0, double weightFrom = 0, double weightTo = 10, int lotFrom = 0, int lotTo = 9999) =>
+            Post("GetMKAuctionColorlessDiamond", ("AuctionDateFrom", "2015-01-01"), ("AuctionDateTo", "2015-12-31"), ("Location", location), ("LotFrom", lotFrom), ("LotTo", lotTo),
                 ("ItemType", ""), ("Shape", "All"), ("WeightFrom", weightFrom), ("WeightTo", weightTo), ("ColorFrom", "D"), ("ColorTo", "H"), ("ClarityFrom", "IF"), ("ClarityTo", "SI2"),
                 ("PriceSearchOption", priceOption), ("PriceFrom", priceFrom), ("PriceTo", priceTo), ("Auction", "All"), ("Designer", "All"), ("SortColumn", "Weight"), ("ASC", 1));
 
@@ -57,10 +57,26 @@ namespace ValteVex.Tests
             Assert.Equal(new[] { "104:128" }, Lots(Colorless(location: "London,Paris")));
             // A reversed weight range drops the header.
             Assert.Equal("", Colorless(weightFrom: 2, weightTo: 1));
+            // The lot range.
+            Assert.Equal(new[] { "103:126", "103:127", "104:128" }, Lots(Colorless(lotFrom: 103, lotTo: 104)));
+            // A paired lot whose total price has cents still brings in its K stone.
+            Sql(MM, "UPDATE AuctionColorlessDiamonds SET TotalPrice = 40000.50 WHERE Lot = '102'");
+            Assert.Equal(new[] { "102:124", "102:125" }, Lots(Colorless(lotFrom: 102, lotTo: 102)));
         }
 
         [Fact]
-        public void FancyColorSearchMatchesClarityRangeOrBlankAndBringsInPairs()
+        public void SearchesGiveBackTheirConnectionsWhenAPairLookupFails()
+        {
+            // A paired lot without a total price makes its pair lookup throw.
+            ColorlessRows();
+            Sql(MM, "UPDATE AuctionColorlessDiamonds SET TotalPrice = NULL WHERE Lot = '102'");
+            Assert.True(Leaked(MM, () => Colorless()) < 3);
+            FancyRows();
+            Sql(MM, "UPDATE AuctionFancyColorDiamonds SET TotalPrice = NULL WHERE Lot = '2'");
+            Assert.True(Leaked(MM, () => Fancy()) < 3);
+        }
+
+        static void FancyRows()
         {
             Sql(MM, "DELETE FROM AuctionFancyColorDiamonds");
             Sql(MM, @"INSERT INTO AuctionFancyColorDiamonds (RecID, LongColor, Level, Intensity, ColorIntensity, Dominant, AuctionDate, Location, Lot, ItemType, ItemDescription, Designer,
@@ -69,13 +85,29 @@ namespace ValteVex.Tests
                 (2, 'Fancy Pink', '2', 'Fancy', 'Fancy', 'Pink', '2016-11-16', 'Geneva', '2', 'Pair', 'Pink pair', '', '', 'Pear', 1.00, '', 'GIA', '2', 10000, 20000, 15000, 25000, 'Sothebys', 'S2', '', true),
                 (3, 'Fancy Pink', '2', 'Fancy', 'Fancy', 'Pink', '2016-11-16', 'Geneva', '2', 'Pair', 'Pink pair', '', '', 'Pear', 1.00, 'I3', 'GIA', '3', 10000, 20000, 15000, 25000, 'Sothebys', 'S2', '', true),
                 (4, 'Fancy Yellow', '1', 'Fancy', 'Fancy', 'Yellow', '2016-11-16', 'Geneva', '4', 'Ring', 'Yellow', '', '', 'Oval', 2.00, 'SI2', 'GIA', '4', 5000, 10000, NULL, NULL, 'Sothebys', 'S2', '', false)");
+        }
+
+        static string Fancy(int lotFrom = 0, int lotTo = 9999) =>
+            Post("GetMKAuctionFancyColorDiamond", ("AuctionDateFrom", "2016-01-01"), ("AuctionDateTo", "2016-12-31"), ("Location", "All"), ("LotFrom", lotFrom), ("LotTo", lotTo),
+                ("Designer", "All"), ("WeightFrom", 0), ("WeightTo", 10), ("PriceSearchOption", 0), ("PriceFrom", 0), ("PriceTo", 0), ("Auction", "All"), ("Shape", "All"),
+                ("ColorIntensity", "All"), ("Dominant", "Blue,Pink"), ("ClarityFrom", "IF"), ("ClarityTo", "VS2"), ("ItemType", "All"), ("SortColumn", "Weight"), ("ASC", 0));
+
+        /// <summary>Lot:CertNumber of each row of a search answer whose lot and certificate number stand in those columns.</summary>
+        static string[] LotsAt(string answer, int lot, int cert) => Lines(answer).Skip(1).Select(l => l.Split(';')[lot] + ":" + l.Split(';')[cert]).ToArray();
+
+        [Fact]
+        public void FancyColorSearchMatchesClarityRangeOrBlankAndBringsInPairs()
+        {
+            FancyRows();
             Assert.Equal(new[] { "LongColor;Level;Intensity;Dominant;AuctionDate;Auction;Location;Lot;ItemType;ItemDescription;Shape;Weight;Clarity;Cert;CertNumber;PricePerCara;TotalPrice;LowEstimatePrice;HighEstimatePrice;Designer;Comments;SellerNumber",
                 "Fancy Vivid Blue;3;Vivid;Blue;11/16/2016;Sothebys;Geneva;1;Ring;Blue ring;Oval;5.03;IF;GIA;1;$2,000,000;$10,060,000;;;Harry  Co;IIb;S2",
                 "Fancy Pink;2;Fancy;Pink;11/16/2016;Sothebys;Geneva;2;Pair;Pink pair;Pear;1.00;;GIA;2;$10,000;$20,000;$15,000.00;$25,000.00;;;S2",
                 "Fancy Pink;2;Fancy;Pink;11/16/2016;Sothebys;Geneva;2;Pair;Pink pair;Pear;1.00;I3;GIA;3;;;$15,000.00;$25,000.00;;;S2" },
-                Lines(Post("GetMKAuctionFancyColorDiamond", ("AuctionDateFrom", "2016-01-01"), ("AuctionDateTo", "2016-12-31"), ("Location", "All"), ("LotFrom", 0), ("LotTo", 9999),
-                    ("Designer", "All"), ("WeightFrom", 0), ("WeightTo", 10), ("PriceSearchOption", 0), ("PriceFrom", 0), ("PriceTo", 0), ("Auction", "All"), ("Shape", "All"),
-                    ("ColorIntensity", "All"), ("Dominant", "Blue,Pink"), ("ClarityFrom", "IF"), ("ClarityTo", "VS2"), ("ItemType", "All"), ("SortColumn", "Weight"), ("ASC", 0))));
+                Lines(Fancy()));
+            // The lot range, and a paired lot whose total price has cents.
+            Assert.Equal(new[] { "1:1" }, LotsAt(Fancy(1, 1), 7, 14));
+            Sql(MM, "UPDATE AuctionFancyColorDiamonds SET TotalPrice = 20000.50 WHERE Lot = '2'");
+            Assert.Equal(new[] { "2:2", "2:3" }, LotsAt(Fancy(2, 2), 7, 14));
         }
 
         [Fact]
@@ -90,10 +122,17 @@ namespace ValteVex.Tests
             Assert.Equal(new[] { "CountryOfOrigin;AuctionDate;Location;Lot;ItemType;ItemDescription;Designer;GemstoneType;Shape;Weight;Color;Hue;Tone;Enhancement;Clarity;Cert;CertNumber;PricePerCara;TotalPrice;LowEstimatePrice;HighEstimatePrice;Auction;SellNumber;Comments",
                 "Kashmir;4/4/2017;Hong Kong;8;Pair;Sapphires;;Sapphire;Cushion;3.00;Blue;B;5;None;VS;GRS;10;$50,000;$150,000;;;Christies;S3;",
                 "Kashmir;4/4/2017;Hong Kong;8;Pair;Sapphires;;Sapphire;Cushion;3.00;Blue;B;5;Heated;VS;GRS;11;;;;;Christies;S3;" },
-                Lines(Post("GetMKAuctionColorGemStone", ("AuctionDateFrom", "2017-01-01"), ("AuctionDateTo", "2017-12-31"), ("Location", "All"), ("LotFrom", 0), ("LotTo", 9999),
-                    ("GemStoneType", "All"), ("WeightFrom", 0), ("WeightTo", 10), ("PriceSearchOption", 2), ("PriceFrom", 0), ("PriceTo", 100000), ("Auction", "All"), ("Shape", "All"),
-                    ("Designer", "All"), ("Enhancement", "None"), ("CountryOrigin", "All"), ("ItemType", "All"), ("SortColumn", "Weight"), ("ASC", 1))));
+                Lines(Gemstone(0, 9999)));
+            // The lot range, and a paired lot whose total price has cents.
+            Assert.Equal(new string[0], LotsAt(Gemstone(9, 20), 3, 16));
+            Sql(MM, "UPDATE AuctionColorGemstones SET TotalPrice = 150000.50 WHERE Lot = '8'");
+            Assert.Equal(new[] { "8:10", "8:11" }, LotsAt(Gemstone(8, 8), 3, 16));
         }
+
+        static string Gemstone(int lotFrom, int lotTo) =>
+            Post("GetMKAuctionColorGemStone", ("AuctionDateFrom", "2017-01-01"), ("AuctionDateTo", "2017-12-31"), ("Location", "All"), ("LotFrom", lotFrom), ("LotTo", lotTo),
+                ("GemStoneType", "All"), ("WeightFrom", 0), ("WeightTo", 10), ("PriceSearchOption", 2), ("PriceFrom", 0), ("PriceTo", 100000), ("Auction", "All"), ("Shape", "All"),
+                ("Designer", "All"), ("Enhancement", "None"), ("CountryOrigin", "All"), ("ItemType", "All"), ("SortColumn", "Weight"), ("ASC", 1));
 
         static void ListRows(string table, string columns)
         {

@@ -60,6 +60,16 @@ namespace ValteVex.Tests
             return rows;
         }
 
+        /// <summary>How many more server connections the catalog holds after the call has been made three times.</summary>
+        public static int Leaked(string catalog, Action call)
+        {
+            string count = "SELECT count(*) FROM pg_stat_activity WHERE datname = @p0";
+            int before = int.Parse(Query(catalog, count, catalog)[0][0]);
+            for (int i = 0; i < 3; i++)
+                call();
+            return int.Parse(Query(catalog, count, catalog)[0][0]) - before;
+        }
+
         /// <summary>The answer's lines without the trailing empty one.</summary>
         public static string[] Lines(string text) => text.Replace("\r", "").TrimEnd('\n').Split('\n');
     }
