@@ -88,7 +88,7 @@ namespace ValteVex
                     }
                     else if (JewelryItem != "n/a" &&
                                                         (CertType == "ALRELIA 5 Star(Lab Grown)" || CertType == "LabGrown Pair Cert" ||
-                                                        (DateTime.Parse(CertPrintDate) < DateTime.Parse("2011-10-12") && Service != "Guaranteed Jewelry" && Service != "GX-Sarin-OLP" &&
+                                                        (CertPrintDate != "n/a" && DateTime.Parse(CertPrintDate) < DateTime.Parse("2011-10-12") && Service != "Guaranteed Jewelry" && Service != "GX-Sarin-OLP" &&
                                                         Service != "Lab Grown Studs" && Service != "Lab Grown Earrings" && Service != "Lab Grown Bracelet" && Service != "Lab Grown Solitaire" && Service != "Lab Grown Necklace"
                                                         || (Service == "Lab Grown Wedding Band" && CID == 1648) || CertType == "Lab Grown Stuller" || CertType == "Lab Grown Made In USA" || Service == "Lab Grown Express" || Service == "Pre-Grade Color-Clarity" || Service.Contains("GX")
                                                         && CertType != "Guaranteed Light Return")
@@ -295,6 +295,7 @@ namespace ValteVex
                         // The main image URL is not checked for existence. The detail images below
                         // are each checked, which costs one ImageExists call per image.
                         jpgfrontimg = "http://media.certlab.example/ALRELIAImages/certs/ALRELIA" + CertNumber + JPG_EXTENSION;
+                        pdffile = "http://media.certlab.example/ALRELIAImages/certs/ALRELIA" + CertNumber + ".pdf";
                         string topimg = "http://media.certlab.example/ALRELIAImages/certs/t/" + CertNumber + "t.jpg";
                         // A missing image becomes an empty field instead of being dropped, so
                         // later fields keep their positions.
@@ -638,6 +639,7 @@ namespace ValteVex
                             ShowHardCopyRequestString = "False";
                         }
                         jpgfrontimg = "http://media.certlab.example/ALRELIAImages/certs/ALRELIA" + CertNumber + JPG_EXTENSION;
+                        pdffile = "http://media.certlab.example/ALRELIAImages/certs/ALRELIA" + CertNumber + ".pdf";
                         string topimg = "http://media.certlab.example/ALRELIAImages/certs/t/" + CertNumber + "t.jpg";
                         if (!ImageExists(topimg))
                         {
@@ -683,7 +685,7 @@ namespace ValteVex
                         {
                             plotimg = "";
                         }
-                        string uvvisimg = "http://media.certlab.example/ALRELIAImages/certs/UV-VIS/" + CertNumber + "png";
+                        string uvvisimg = "http://media.certlab.example/ALRELIAImages/certs/UV-VIS/" + CertNumber + ".png";
                         if (!ImageExists(uvvisimg))
                         {
                             uvvisimg = "";

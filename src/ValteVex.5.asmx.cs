@@ -108,13 +108,12 @@ namespace ValteVex
                                 ,[CertPrintDate]
                                 FROM [GlobalDiamondGradeTable]
                                 Where [CID] = @CID
-                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] <= @EndDate Order by [CertPrintDate] desc";
+                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] < @EndDate Order by [CertPrintDate] desc";
             cmd.Parameters.Add(new SqlParameter("@CID", cid));
-            // Both bounds are cut to midnight. Because the query uses <= @EndDate, a print time
-            // later than midnight on the end day falls outside the range. For example, EndDate
-            // 2:30 PM on day D becomes 12:00 AM on D.
+            // Both bounds are cut to midnight, and the end bound is the midnight after EndDate, so
+            // the whole end day is in the range.
             cmd.Parameters.Add(new SqlParameter("@StartDate", StartDate.Date));
-            cmd.Parameters.Add(new SqlParameter("@EndDate", EndDate.Date));
+            cmd.Parameters.Add(new SqlParameter("@EndDate", EndDate.Date.AddDays(1)));
             SqlDataReader reader = cmd.ExecuteReader();
             string certPrintDate = "";
             string Cert_Number = "";
@@ -147,7 +146,7 @@ namespace ValteVex
                 Attribute = reader["GemAttribute"] == DBNull.Value ? "" : reader["GemAttribute"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 value = reader["GemValue"] == DBNull.Value ? "" : reader["GemValue"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 variety = reader["GemVariety"] == DBNull.Value ? "" : reader["GemVariety"].ToString().Replace(",", "").Replace("\"", "").Trim();
-                comments = reader["comments"] == DBNull.Value ? "" : reader["comments"].ToString().Replace(",", "").Replace("\"", "").Trim();
+                comments = reader["comments"] == DBNull.Value ? "" : reader["comments"].ToString().Replace(",", "").Replace("\"", "").Replace("\r", "").Replace("\n", "").Trim();
                 certPrintDate = reader["CertPrintDate"] == DBNull.Value ? "" : reader["CertPrintDate"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 // DateTime.Parse throws a FormatException when CertPrintDate was null, because the
                 // field is then empty, and that aborts the whole report. The parsed value is used
@@ -254,10 +253,10 @@ namespace ValteVex
                                 ,[ArrowsGrade]                              
                                 FROM [GlobalDiamondGradeTable]
                                 Where [CID] = @CID
-                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] <= @EndDate AND len([opt_symmetry_text]) > 0  Order by [CertPrintDate] desc";
+                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] < @EndDate AND len([opt_symmetry_text]) > 0  Order by [CertPrintDate] desc";
             cmd.Parameters.Add(new SqlParameter("@CID", cid));
             cmd.Parameters.Add(new SqlParameter("@StartDate", StartDate.Date));
-            cmd.Parameters.Add(new SqlParameter("@EndDate", EndDate.Date));
+            cmd.Parameters.Add(new SqlParameter("@EndDate", EndDate.Date.AddDays(1)));
             SqlDataReader reader = cmd.ExecuteReader();
             string LotNumber = "";
             string certnumber = "";

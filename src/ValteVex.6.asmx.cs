@@ -125,9 +125,9 @@ namespace ValteVex
                 Cutgrade = dr["CutGradeText"] == System.DBNull.Value ? "" : dr["CutGradeText"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 Heartgrade = dr["HeartsGrade"] == System.DBNull.Value ? "" : dr["HeartsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 Arrowgrade = dr["ArrowsGrade"] == System.DBNull.Value ? "" : dr["ArrowsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
-                // Comments keep commas and quotes (the other fields drop them) and lose only CR+LF
-                // pairs, so a comma in a comment shifts every later column of the row.
-                Comment = dr["comments"] == System.DBNull.Value ? "" : dr["comments"].ToString().Trim().Replace(Environment.NewLine, "");
+                // Comments lose commas, quotes and line breaks like the other fields, so every
+                // later column of the row stays in place.
+                Comment = dr["comments"] == System.DBNull.Value ? "" : dr["comments"].ToString().Replace(",", "").Replace("\"", "").Replace("\r", "").Replace("\n", "").Trim();
 
                 // Heart and Arrow are reported only as a pair, and only when both read exactly
                 // "Excellent" (case and spacing as stored after trimming); any other pairing
@@ -283,8 +283,9 @@ namespace ValteVex
             return returnstring;
         }
         /// <summary>
-        /// Returns the decoded image at the URL, or null on any failure: a bad URL, an HTTP error,
-        /// a timeout, or content that is not an image. Callers use it only as an existence check.
+        /// Returns the image decoded from the URL, already disposed with its response, or null on
+        /// any failure: a bad URL, an HTTP error, a timeout, or content that is not an image.
+        /// Callers use it only as an existence check.
         /// </summary>
         private static System.Drawing.Image getImage(string url)
         {
@@ -294,10 +295,11 @@ namespace ValteVex
                 System.Net.WebRequest webRequest = System.Net.WebRequest.Create(url);
                 // GetResponse throws for HTTP error statuses such as 404, and that exception ends
                 // up in the catch below.
-                System.Net.WebResponse webResponse = webRequest.GetResponse();
+                using System.Net.WebResponse webResponse = webRequest.GetResponse();
                 // Image.FromStream throws when the bytes are not a recognised image format, so a
                 // reachable page that is not an image also yields null.
-                image = System.Drawing.Image.FromStream(webResponse.GetResponseStream());
+                using System.Drawing.Image decoded = System.Drawing.Image.FromStream(webResponse.GetResponseStream());
+                image = decoded;
             }
             catch (Exception)
             {

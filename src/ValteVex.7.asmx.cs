@@ -127,9 +127,9 @@ using System.Configuration;
                 CutGradeText = dr["CutGradeText"] == DBNull.Value ? "" : dr["CutGradeText"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 HeartsGrade = dr["HeartsGrade"] == DBNull.Value ? "" : dr["HeartsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 ArrowsGrade = dr["ArrowsGrade"] == DBNull.Value ? "" : dr["ArrowsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
-                // Line breaks are removed so the record stays on a single CSV line. Trim runs
-                // first, so only breaks inside the text are left to strip.
-                comments = dr["comments"] == DBNull.Value ? "" : dr["comments"].ToString().Trim().Replace(Environment.NewLine, "");
+                // Commas, quotes and line breaks are removed, as in the other fields, so the record
+                // stays on a single CSV line and in its columns.
+                comments = dr["comments"] == DBNull.Value ? "" : dr["comments"].ToString().Replace(",", "").Replace("\"", "").Replace("\r", "").Replace("\n", "").Trim();
                 // Hearts and arrows grades are only reported as a pair, and only when both are
                 // "Excellent". If either grade is lower or empty, both columns are blanked.
                 if (HeartsGrade != "Excellent" || ArrowsGrade != "Excellent")

@@ -72,13 +72,13 @@ namespace ValteVex
                                 ,[comments]                           
                                 FROM [GlobalDiamondGradeTable]
                                 Where [CID] = @CID
-                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] <= @EndDate Order by [CertPrintDate] desc";
+                                And [CertPrintDate] >= @StartDate AND [CertPrintDate] < @EndDate Order by [CertPrintDate] desc";
 
             cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@CID", cid));
-            // Both bounds are sent as short date strings, so any time of day on StartDate or
-            // EndDate is discarded before SQL Server compares them.
-            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@StartDate", StartDate.ToShortDateString()));
-            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EndDate", EndDate.ToShortDateString()));
+            // Both bounds are sent as dates cut to midnight, whatever the server's culture, and the
+            // end bound is the midnight after EndDate, so the whole end day is in the range.
+            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@StartDate", StartDate.Date));
+            cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@EndDate", EndDate.Date.AddDays(1)));
 
             System.Data.SqlClient.SqlDataReader objReader = cmd.ExecuteReader();
 
@@ -144,9 +144,9 @@ namespace ValteVex
                 CutGradeText = objReader["CutGradeText"] == System.DBNull.Value ? "" : objReader["CutGradeText"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 HeartsGrade = objReader["HeartsGrade"] == System.DBNull.Value ? "" : objReader["HeartsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 ArrowsGrade = objReader["ArrowsGrade"] == System.DBNull.Value ? "" : objReader["ArrowsGrade"].ToString().Replace(",", "").Replace("\"", "").Trim();
-                // Comments keep their commas but lose embedded line breaks, so each record stays
-                // on one output line.
-                comments = objReader["comments"] == System.DBNull.Value ? "" : objReader["comments"].ToString().Trim().Replace(Environment.NewLine, "");
+                // Comments lose their commas, quotes and line breaks like the other fields, so each
+                // record stays on one output line and in its columns.
+                comments = objReader["comments"] == System.DBNull.Value ? "" : objReader["comments"].ToString().Replace(",", "").Replace("\"", "").Replace("\r", "").Replace("\n", "").Trim();
 
                 // There are four branches, one for each combination of the 360 page and the heart
                 // image being on disk. A missing file leaves its link fields empty rather than

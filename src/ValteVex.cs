@@ -117,14 +117,14 @@ namespace ValteVex
 
                 SQLCOM.ExecuteNonQuery();
 
-                // If ExecuteNonQuery throws, this line is skipped and the connection is left to be
-                // reclaimed by the garbage collector.
+                // If ExecuteNonQuery throws, this line is skipped and the using declaration closes
+                // the connection.
                 conn.Close();
 
                 // Send Email.
                 if (isEmail(Email))
                 {
-                    SmtpClient client = new SmtpClient();
+                    using SmtpClient client = new SmtpClient();
                     client.Port = 25;
                     client.Host = "127.0.0.1";
                     client.EnableSsl = false;
@@ -133,30 +133,29 @@ namespace ValteVex
                     client.UseDefaultCredentials = false;
                     client.Credentials = new System.Net.NetworkCredential();
 
-                    MailMessage msg = new MailMessage("tech@company.example", "orders@company.example");
+                    using MailMessage msg = new MailMessage("tech@company.example", "orders@company.example");
                     msg.CC.Add("staff1@company.example");
                     msg.CC.Add("staff2@company.example");
                     msg.CC.Add("staff3@partner.example");
                     msg.Subject = "Order Hard Copy Request";
                     msg.Body = "Detail Information\n";
-                    // Every field is trimmed here, so a null in any of them throws after the row
-                    // is already inserted and the method returns false.
-                    msg.Body = msg.Body + "Cert No: " + CertNumber.Trim() + System.Environment.NewLine;
-                    msg.Body = msg.Body + "Weight: " + weight.Trim() + System.Environment.NewLine;
-                    msg.Body = msg.Body + "Purchase Date: " + PurchaseDate.Trim() + System.Environment.NewLine;
-                    msg.Body = msg.Body + "Receipt Number: " + RecieptNumber.Trim() + System.Environment.NewLine;
-                    msg.Body = msg.Body + "Store: " + Store.Trim() + System.Environment.NewLine;
+                    // Every field is trimmed here; a field left out (null) is written as empty.
+                    msg.Body = msg.Body + "Cert No: " + CertNumber?.Trim() + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Weight: " + weight?.Trim() + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Purchase Date: " + PurchaseDate?.Trim() + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Receipt Number: " + RecieptNumber?.Trim() + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Store: " + Store?.Trim() + System.Environment.NewLine;
                     // Weight and Price are echoed as the caller typed them, not the parsed values
                     // stored in the database.
-                    msg.Body = msg.Body + "Price: " + Price.Trim() + System.Environment.NewLine + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Price: " + Price?.Trim() + System.Environment.NewLine + System.Environment.NewLine;
                     // The name and address lines are upper-cased for the mailing label; the
                     // database keeps the original case.
-                    msg.Body = msg.Body + FirstName.Trim().ToUpper() + " " + LastName.Trim().ToUpper() + System.Environment.NewLine;
-                    msg.Body = msg.Body + Address1.Trim().ToUpper() + System.Environment.NewLine;
-                    msg.Body = msg.Body + Address2.Trim().ToUpper() + System.Environment.NewLine;
-                    msg.Body = msg.Body + City.Trim().ToUpper() + " " + State.Trim().ToUpper() + " " + ZipCode.Trim().ToUpper() + System.Environment.NewLine;
-                    msg.Body = msg.Body + Country.Trim().ToUpper() + System.Environment.NewLine + System.Environment.NewLine;
-                    msg.Body = msg.Body + "Phone Number: " + Phone.Trim() + System.Environment.NewLine;
+                    msg.Body = msg.Body + FirstName?.Trim().ToUpper() + " " + LastName?.Trim().ToUpper() + System.Environment.NewLine;
+                    msg.Body = msg.Body + Address1?.Trim().ToUpper() + System.Environment.NewLine;
+                    msg.Body = msg.Body + Address2?.Trim().ToUpper() + System.Environment.NewLine;
+                    msg.Body = msg.Body + City?.Trim().ToUpper() + " " + State?.Trim().ToUpper() + " " + ZipCode?.Trim().ToUpper() + System.Environment.NewLine;
+                    msg.Body = msg.Body + Country?.Trim().ToUpper() + System.Environment.NewLine + System.Environment.NewLine;
+                    msg.Body = msg.Body + "Phone Number: " + Phone?.Trim() + System.Environment.NewLine;
                     msg.Body = msg.Body + "Email: " + Email.Trim() + System.Environment.NewLine;
                     // A send failure or the 10-second timeout is caught below and reported as
                     // false, with the database row already committed.

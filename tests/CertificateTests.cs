@@ -21,6 +21,9 @@ namespace ValteVex.Tests
                 certnumber, jewelryItem, printDate, certType, cid, service, weight, hearts, arrows, barcode, optSymmetry);
         }
 
+        /// <summary>A comment with a comma, quotes and a bare line feed.</summary>
+        static void CommaComment(string certnumber) => Sql(DI, "UPDATE GlobalDiamondGradeTable SET comments = @p0 WHERE certnumber = @p1", "Laser, \"A\"\nB", certnumber);
+
         static void Clear() => Sql(DI, "DELETE FROM GlobalDiamondGradeTable; DELETE FROM GetALRELIAGradingDataLog");
 
         [Fact]
@@ -87,6 +90,11 @@ namespace ValteVex.Tests
             Assert.StartsWith(GradingHeader, lines[0]);
             Assert.Contains(",VS1,Excellent,,,Laser 1003,", lines[1]);
             Assert.Single(Lines(Post("GetALRELIAGradingData", ("CertNumber", "NONE"))));
+            // A comment keeps the row on one line and in its columns.
+            CommaComment("1003");
+            lines = Lines(Post("GetALRELIAGradingData", ("CertNumber", "1003")));
+            Assert.Equal(2, lines.Length);
+            Assert.Contains(",Excellent,,,Laser AB,", lines[1]);
         }
 
         [Fact]
@@ -106,6 +114,10 @@ namespace ValteVex.Tests
             Cert("1004", "2015-03-01", weight: "1.50");
             Assert.Contains(",1004,1.50,Round Brilliant,", Post("GetALRELIAGradingDataNew", ("CertNumber", "1004"), ("Weight", 1.5)));
             Assert.Single(Lines(Post("GetALRELIAGradingDataNew", ("CertNumber", "1004"), ("Weight", 1.499))));
+            CommaComment("1004");
+            string[] lines = Lines(Post("GetALRELIAGradingDataNew", ("CertNumber", "1004"), ("Weight", 1.5)));
+            Assert.Equal(2, lines.Length);
+            Assert.Contains(",Excellent,Excellent,Laser AB,", lines[1]);
         }
 
         [Fact]
@@ -116,6 +128,8 @@ namespace ValteVex.Tests
             Cert("R2", "2015-03-05", cid: 2714, barcode: "B-2");
             Cert("R3", "2015-04-01", cid: 2714);
             Cert("R4", "2015-03-02", cid: 99);
+            Cert("R5", "2015-03-31 14:30", cid: 99);
+            CommaComment("R1");
             string[] lines = Lines(Post("GetALRELIAGradingDataReport", ("cid", "2714"), ("StartDate", "2015-03-01"), ("EndDate", "2015-03-31")));
             Assert.EndsWith(",Barcode", lines[0]);
             Assert.Equal(new[] { "R2", "R1" }, lines.Skip(1).Select(l => l.Split(',')[1]));
@@ -123,7 +137,8 @@ namespace ValteVex.Tests
             Assert.All(lines, l => Assert.Equal(lines[0].Split(',').Length, l.Split(',').Length));
             string[] other = Lines(Post("GetALRELIAGradingDataReport", ("cid", "99"), ("StartDate", "2015-03-01"), ("EndDate", "2015-03-31")));
             Assert.DoesNotContain("Barcode", other[0]);
-            Assert.Equal(new[] { "R4" }, other.Skip(1).Select(l => l.Split(',')[1]));
+            // The whole end day is in the range.
+            Assert.Equal(new[] { "R5", "R4" }, other.Skip(1).Select(l => l.Split(',')[1]));
         }
 
         [Fact]
@@ -132,7 +147,10 @@ namespace ValteVex.Tests
             Clear();
             Cert("S10", "2015-03-02", cid: 7);
             Cert("S11", "2015-05-02", cid: 7);
+            Cert("S12", "2015-03-31 16:00", cid: 7);
+            CommaComment("S12");
             Assert.Equal(new[] { "Cert No,Cert Printed Date,Weight,Shape,Length,Width,Depth,Laser Inscription,Gemstone Variety,Gemstone Species,Treatment,Color,Attribute,Value,Certificate Link,Top Image Link,Sarin Image Link,UV-VIS Image Link",
+                "S12,3/31/2015,1.01,Round Brilliant,6.50,6.53,4.02,Laser AB,Sapphire,Corundum,Heated,Blue,Geographic Origin,Sri Lanka,http://images.certlab.example/GCALimages/Certs/ALRELIAS12.jpg",
                 "S10,3/2/2015,1.01,Round Brilliant,6.50,6.53,4.02,Laser S10,Sapphire,Corundum,Heated,Blue,Geographic Origin,Sri Lanka,http://images.certlab.example/GCALimages/Certs/ALRELIAS10.jpg" },
                 Lines(Post("GetSapphireReport", ("cid", "7"), ("StartDate", "2015-03-01"), ("EndDate", "2015-03-31"))));
         }
@@ -145,9 +163,11 @@ namespace ValteVex.Tests
             Cert("L2", "2015-03-03", cid: 8, optSymmetry: "");
             Cert("L3", "2015-03-04", cid: 8, hearts: "Very Good");
             Cert("L4", "2015-04-01", cid: 8);
+            Cert("L5", "2015-03-31 09:00", cid: 8, hearts: "Good");
             string[] lines = Lines(Post("GetALRELIALabReport", ("cid", "8"), ("StartDate", "2015-03-01"), ("EndDate", "2015-03-31")));
             Assert.StartsWith("Ref No.,Cert No.,Weight,", lines[0]);
             Assert.Equal(new[] {
+                "L-L5,L5,1.01,Round Brilliant,6.50,6.53,4.02,61.84,56.5,34.56,40.8,Medium,None,,Excellent,Very Good,,Ideal,,Superior,,E,None,VS1,Excellent,,,,http://www.certlab.example/Cert/CertSearch?certno=L5",
                 "L-L3,L3,1.01,Round Brilliant,6.50,6.53,4.02,61.84,56.5,34.56,40.8,Medium,None,,Excellent,Very Good,,Ideal,,Superior,,E,None,VS1,Excellent,,,,http://www.certlab.example/Cert/CertSearch?certno=L3",
                 "L-L1,L1,1.01,Round Brilliant,6.50,6.53,4.02,61.84,56.5,34.56,40.8,Medium,None,,Excellent,Very Good,,Ideal,,Superior,,E,None,VS1,Excellent,Excellent,Excellent,,http://www.certlab.example/Cert/CertSearch?certno=L1" },
                 lines.Skip(1));

@@ -36,6 +36,20 @@ namespace ValteVex.Tests
         }
 
         [Fact]
+        public void RequestWithoutTheSecondAddressLineIsStillMailed()
+        {
+            Sql(DI, "DELETE FROM HardCopyRequestTable WHERE CertNumber = 'HC3'");
+            string answer = Soap("UploadCustomerHardCopyRequestToDB", "", "<CertNumber>HC3</CertNumber><weight>1</weight><PurchaseDate>3/1/2015</PurchaseDate><RecieptNumber>R3</RecieptNumber>"
+                + "<Store>Main</Store><Price>10</Price><FirstName>Bo</FirstName><LastName>Ng</LastName><Address1>2 Elm St</Address1><City>Austin</City><State>TX</State>"
+                + "<ZipCode>73301</ZipCode><Country>USA</Country><Phone>555-0101</Phone><Email>bo@example.com</Email>");
+            Assert.Contains("<UploadCustomerHardCopyRequestToDBResult>true</UploadCustomerHardCopyRequestToDBResult>", answer);
+            string mail = "";
+            for (int i = 0; i < 50 && !mail.Contains("Cert No: HC3"); i++, Thread.Sleep(100))
+                mail = File.ReadAllText(MailLog);
+            Assert.Contains("2 ELM ST", mail);
+        }
+
+        [Fact]
         public void BadAddressIsStoredButNotMailedAndUnparsableNumbersAreZero()
         {
             Assert.False(Request("HC2", "heavy", "$12.50", "not-an-address"));
