@@ -38,7 +38,8 @@ using System.Configuration;
             }
             catch (Exception)
             {
-                found = false;
+                // A failed check is not an answer: the caller gets the error, not "no such user".
+                throw;
             }
 
             return found;

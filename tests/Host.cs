@@ -60,12 +60,13 @@ namespace ValteVex.Tests
             return rows;
         }
 
-        /// <summary>How many more server connections the catalog holds after the call has been made three times.</summary>
+        /// <summary>How many more server connections the catalog holds after the call has been made six times: under 3 when
+        /// each call gives its connections back to the service's pool (which may still grow to serve two at once).</summary>
         public static int Leaked(string catalog, Action call)
         {
             string count = "SELECT count(*) FROM pg_stat_activity WHERE datname = @p0";
             int before = int.Parse(Query(catalog, count, catalog)[0][0]);
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < 6; i++)
                 call();
             return int.Parse(Query(catalog, count, catalog)[0][0]) - before;
         }

@@ -60,6 +60,9 @@ namespace ValteVex.Tests
             string[] fields = Detail("dee").Split(';');
             Assert.Equal(Contact.Take(23).Select(c => c == "Fax" ? "" : "new " + c), fields.Skip(2).Take(23));
             Assert.Equal(new[] { "new Comment", "5" }, fields.Skip(fields.Length - 2));
+            // A zip code too long for its column fails the update, and its connection is given back.
+            args[Contact.ToList().IndexOf("BillingZip") + 1] = ("BillingZip", new string('9', 30));
+            Assert.True(Leaked(MM, () => Assert.False(bool.Parse(Post("UpdateExistAccount", args.ToArray())))) < 3);
         }
 
         [Fact]
