@@ -130,13 +130,18 @@ namespace ValteVex
                     {
                         weighto = 5.99;
                     }
+                    // Brackets are stored in hundredths of a carat with gaps between them (0.22,
+                    // 0.23), so the bounds are rounded inwards to hundredths: one in a gap finds
+                    // its neighbour.
+                    weightfrom = Math.Ceiling(Math.Round(weightfrom * 100, 6)) / 100;
+                    weighto = Math.Floor(Math.Round(weighto * 100, 6)) / 100;
 
                     int recidweightfrom = 0;
                     int recidweightto = 0;
 
                     // This becomes the IN list of display-bracket RecIDs spliced into the price
                     // query.
-                    string recid_able_weightrange = "(";
+                    string recid_able_weightrange = "(0,";
 
                     // Both parameters carry the same weight, so the row found is the bracket with
                     // WeightFrom ≤ w ≤ WeightTo, the one that contains the weight. Example: a
@@ -171,15 +176,15 @@ namespace ValteVex
 
                     // Every RecID from the lower bracket's to the upper bracket's is taken,
                     // inclusive. This covers the requested weights only if bracket RecIDs rise
-                    // with weight and leave no gaps. Example: ids 3 and 6 give "(3,4,5,6)". If
-                    // neither weight finds a bracket, both ids are 0 and the list becomes "(0)".
-                    for (int i = recidweightfrom; i <= recidweightto; i++)
+                    // with weight and leave no gaps. Example: ids 3 and 6 give "(0,3,4,5,6)"; 0 is no
+                    // bracket's id, so the list stays valid SQL when nothing is added. A request
+                    // entirely outside 0.18-5.99 is inverted by the clamps and takes no bracket.
+                    for (int i = recidweightfrom; i <= recidweightto && weightfrom <= weighto; i++)
                     {
                         recid_able_weightrange += i + ",";
                     }
 
-                    // Drops the trailing comma. This relies on the loop running at least once,
-                    // that is, on recidweightfrom ≤ recidweightto.
+                    // Drops the trailing comma.
                     recid_able_weightrange = recid_able_weightrange.Substring(0, recid_able_weightrange.Length - 1);
                     recid_able_weightrange += ")";
 

@@ -114,9 +114,13 @@ namespace ValteVex
                 {
                     weighto = 5.99;
                 }
+                // Ranges are stored in hundredths of a carat with gaps between them (0.22, 0.23),
+                // so the bounds are rounded inwards to hundredths: one in a gap finds its neighbour.
+                weightfrom = Math.Ceiling(Math.Round(weightfrom * 100, 6)) / 100;
+                weighto = Math.Floor(Math.Round(weighto * 100, 6)) / 100;
                 int weightIDFrom = 0;
                 int weightIDTo = 0;
-                string commaString = "(";
+                string commaString = "(0,";
                 // A single weight is passed as both bounds to find the one display range that
                 // contains it.
                 cmdMM.CommandText = "SELECT [RecID] From [DiamondWeightRangeDisplay] Where [WeightFrom] <= @WeightFrom AND [WeightTo] >= @WeightTo";
@@ -139,14 +143,14 @@ namespace ValteVex
                 }
                 dr.Close();
                 // Every RecID from the first matched weight range to the last one is included, so
-                // the ranges are assumed to be numbered consecutively in weight order. When either
-                // lookup finds nothing its ID stays 0; with both at 0 the list becomes "(0)".
-                for (int u = weightIDFrom; u <= weightIDTo; u++)
+                // the ranges are assumed to be numbered consecutively in weight order. A request
+                // entirely outside 0.18-5.99 is inverted by the clamps and takes no range. The list
+                // starts with 0, which no range has, so it stays valid SQL when nothing is added.
+                for (int u = weightIDFrom; u <= weightIDTo && weightfrom <= weighto; u++)
                 {
                     commaString = commaString + u + ",";
                 }
-                // Removes the trailing comma. If weightIDFrom is greater than weightIDTo the loop
-                // adds nothing, and this strips the "(" itself, leaving ")" and invalid SQL.
+                // Removes the trailing comma.
                 commaString = commaString.Substring(0, commaString.Length - 1);
                 commaString = commaString + ")";
 
@@ -236,22 +240,25 @@ namespace ValteVex
             }
             drMM.Close();
             cnMM.Close();
+            // A shape with no price matches no row.
+            if (latestFromDate.Length == 0)
+                return "1 = 0 order by bf.DisplayWeightRangeID, ColorID, ClarityID";
 
             // Same filter as GetColorlessDiamondThatYearLatestDateRange, for the calendar month of
             // the shape's latest price date over all years.
             string[] from = latestFromDate.Split('/');
             string[] to = vv2.Split('/');
 
-            strReturn = "(sr.[DateAdded] > '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
+            strReturn = "(sr.[DateAdded] >= '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             return strReturn;
         }
         private string GetColorlessDiamondThatYearLatestDateRange(string shape, DateTime date)
         {
             string strReturn = "";
-            // The year bounds are also exclusive, so rows dated exactly January 1 or December 31
-            // at midnight are never picked as the latest date.
+            // The year runs from January 1 at midnight up to, not including, the next January 1,
+            // so all of December 31 counts.
             DateTime frDate = DateTime.Parse(date.Year + "-01-01");
-            DateTime toDate = DateTime.Parse(date.Year + "-12-31");
+            DateTime toDate = DateTime.Parse((date.Year + 1) + "-01-01");
 
             using SqlConnection cnMM = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             cnMM.Open();
@@ -260,7 +267,7 @@ namespace ValteVex
             cmdMM.CommandType = CommandType.Text;
             cmdMM.CommandText = @"SELECT Top 1 [DateAdded] From [ColorlessDiamondSourcePrice] as p
                                               Left join [DiamondShape] as sh on sh.RecID = p.ShapeID
-                                              Where sh.ShapeName = @ShapeName and p.[DateAdded] > @from and p.[DateAdded] < @to
+                                              Where sh.ShapeName = @ShapeName and p.[DateAdded] >= @from and p.[DateAdded] < @to
                                               Order by [DateAdded] desc";
             cmdMM.Parameters.Add(new SqlParameter("@ShapeName", shape));
             cmdMM.Parameters.Add(new SqlParameter("@from", frDate));
@@ -279,16 +286,17 @@ namespace ValteVex
             drMM.Close();
             cnMM.Close();
 
-            // When the shape has no price that year both strings are empty, Split returns a single
-            // element, and reading index 2 throws IndexOutOfRangeException.
+            // When the shape has no price that year, the filter matches no row.
+            if (latestFromDate.Length == 0)
+                return "1 = 0 order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             string[] from = latestFromDate.Split('/');
             string[] to = vv2.Split('/');
 
             // Builds the filter for the calendar month holding the latest price date of that year.
-            // For a latest date of 3/17/2014 it yields DateAdded > '3/1/2014' and < '4/1/2014',
-            // both bounds exclusive. It assumes ToShortDateString gives month/day/year with '/'
+            // For a latest date of 3/17/2014 it yields DateAdded >= '3/1/2014' and < '4/1/2014',
+            // so a price dated the first of the month at midnight counts. It assumes ToShortDateString gives month/day/year with '/'
             // separators; index 0 is taken as the month and index 2 as the year.
-            strReturn = "(sr.[DateAdded] > '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
+            strReturn = "(sr.[DateAdded] >= '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             return strReturn;
         }
     }

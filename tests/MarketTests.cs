@@ -40,6 +40,11 @@ namespace ValteVex.Tests
             var args = new System.Collections.Generic.List<(string, object)>(Colorless("VS1", "VS2", "G", "H", 0.5, 0.6)) { ("HistoryDate", "2013-06-01") };
             Assert.Equal(new[] { "Color,Clarity,Weight Range,Low Price,High Price", "G,VS1,0.50 - 0.69,500,600" },
                 Lines(Post("GetMKColorlessDiamondPriceHistory", args.ToArray())));
+            // An upper weight between two ranges takes the one below it; a year without prices gives only the header.
+            args[6] = ("weighto", 0.695);
+            Assert.Equal(2, Lines(Post("GetMKColorlessDiamondPriceHistory", args.ToArray())).Length);
+            args[9] = ("HistoryDate", "2012-06-01");
+            Assert.Equal(new[] { "Color,Clarity,Weight Range,Low Price,High Price" }, Lines(Post("GetMKColorlessDiamondPriceHistory", args.ToArray())));
         }
 
         [Fact]
@@ -55,6 +60,11 @@ namespace ValteVex.Tests
             // Cut then fluorescence, compounding: 1000 +10% -5% = 1045; the fluorescence row is the one whose ranges hold the stone.
             Assert.Equal(new[] { "Color,Clarity,Weight Range,Low Price,High Price", "G,VS1,0.50 - 0.69,1045,1254", "E,VVS1,1.00 - 1.24,4400,4840" },
                 Lines(Post("GetMKColorlessDiamondPrice", Colorless("VVS1", "VS1", "E", "G", 0.5, 1.2, "Excellent", "Strong"))));
+            // A range outside 0.18-5.99 takes no display range; bounds between two ranges take the ranges beside them.
+            Assert.Single(Lines(Post("GetMKColorlessDiamondPrice", Colorless("VVS1", "VS1", "E", "G", 6, 7))));
+            Assert.Single(Lines(Post("GetMKColorlessDiamondPrice", Colorless("VVS1", "VS1", "E", "G", 0.05, 0.1))));
+            Assert.Equal(new[] { "Color,Clarity,Weight Range,Low Price,High Price", "G,VS1,0.50 - 0.69,1000,1200" },
+                Lines(Post("GetMKColorlessDiamondPrice", Colorless("VVS1", "VS1", "E", "G", 0.295, 0.995))));
             // An unknown grade name or a reversed range gives an empty answer.
             Assert.Equal("", Post("GetMKColorlessDiamondPrice", Colorless("VS9", "VS2", "G", "H", 0.5, 0.6)));
             Assert.Equal("", Post("GetMKColorlessDiamondPrice", Colorless("VS1", "VS2", "H", "G", 0.5, 0.6)));
