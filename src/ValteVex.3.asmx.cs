@@ -390,7 +390,7 @@ namespace ValteVex
         }
 
         /// <summary>
-        /// Reads every colorless sale with the given lot and total price, keyed by RecID. Each row
+        /// Reads every colorless sale with the given lot and total price (any cents), keyed by RecID. Each row
         /// is formatted exactly like a search row, so the results can go into the same group lists.
         /// RecID must be unique in the table, or Add throws.
         /// </summary>
