@@ -294,8 +294,9 @@ namespace ValteVex
 
             // Builds the filter for the calendar month holding the latest price date of that year.
             // For a latest date of 3/17/2014 it yields DateAdded >= '3/1/2014' and < '4/1/2014',
-            // so a price dated the first of the month at midnight counts. It assumes ToShortDateString gives month/day/year with '/'
-            // separators; index 0 is taken as the month and index 2 as the year.
+            // so a price dated the first of the month at midnight counts. It assumes
+            // ToShortDateString gives month/day/year with '/' separators; index 0 is taken as the
+            // month and index 2 as the year.
             strReturn = "(sr.[DateAdded] >= '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             return strReturn;
         }

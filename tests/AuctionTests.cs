@@ -30,7 +30,7 @@ namespace ValteVex.Tests
                 ("ItemType", ""), ("Shape", "All"), ("WeightFrom", weightFrom), ("WeightTo", weightTo), ("ColorFrom", "D"), ("ColorTo", "H"), ("ClarityFrom", "IF"), ("ClarityTo", "SI2"),
                 ("PriceSearchOption", priceOption), ("PriceFrom", priceFrom), ("PriceTo", priceTo), ("Auction", "All"), ("Designer", "All"), ("SortColumn", "Weight"), ("ASC", 1));
 
-        static string[] Lots(string answer) => Lines(answer).Skip(1).Select(l => l.Split(';')[3] + ":" + l.Split(';')[17]).ToArray();
+        static string[] Lots(string answer) => LotsAt(answer, 3, 17);
 
         [Fact]
         public void ColorlessSearchWritesGroupsInWeightOrder()
