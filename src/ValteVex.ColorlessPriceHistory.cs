@@ -141,7 +141,7 @@ namespace ValteVex
 
                     // This becomes the IN list of display-bracket RecIDs spliced into the price
                     // query.
-                    string recid_able_weightrange = "(0,";
+                    string recidweightrange = "(0,";
 
                     // Both parameters carry the same weight, so the row found is the bracket with
                     // WeightFrom ≤ w ≤ WeightTo, the one that contains the weight. Example: a
@@ -181,12 +181,12 @@ namespace ValteVex
                     // entirely outside 0.18-5.99 is inverted by the clamps and takes no bracket.
                     for (int i = recidweightfrom; i <= recidweightto && weightfrom <= weighto; i++)
                     {
-                        recid_able_weightrange += i + ",";
+                        recidweightrange += i + ",";
                     }
 
                     // Drops the trailing comma.
-                    recid_able_weightrange = recid_able_weightrange.Substring(0, recid_able_weightrange.Length - 1);
-                    recid_able_weightrange += ")";
+                    recidweightrange = recidweightrange.Substring(0, recidweightrange.Length - 1);
+                    recidweightrange += ")";
 
                     cmd.CommandText = "SELECT [RecID] From [DiamondShape] Where [ShapeName] = @ShapeName";
                     cmd.Parameters.Clear();
@@ -194,12 +194,12 @@ namespace ValteVex
 
                     // -1 marks a shape name with no row. The price query then compares sr.ShapeID
                     // with -1.
-                    int recid_able_shape = -1;
+                    int recidshape = -1;
 
                     rder = cmd.ExecuteReader();
                     if (rder.Read())
                     {
-                        recid_able_shape = int.Parse(rder["RecID"].ToString());
+                        recidshape = int.Parse(rder["RecID"].ToString());
                     }
                     rder.Close();
 
@@ -207,7 +207,7 @@ namespace ValteVex
                     // the price rows store RecIDs. Example: values 2 to 4 pick every colour whose
                     // ColorValue lies in 2..4, whatever their RecIDs, giving text such as
                     // "sr.ColorID in (5,6,7)".
-                    string sqlcolordiscount = "sr.ColorID in (";
+                    string sqlcolorfilter = "sr.ColorID in (";
 
                     // Both bounds are inclusive, so the requested end colours are themselves
                     // included.
@@ -219,18 +219,18 @@ namespace ValteVex
                     rder = cmd.ExecuteReader();
                     while (rder.Read())
                     {
-                        sqlcolordiscount += int.Parse(rder["RecID"].ToString()) + ",";
+                        sqlcolorfilter += int.Parse(rder["RecID"].ToString()) + ",";
                     }
                     rder.Close();
                     // Substring drops the trailing comma, which relies on at least one id having
                     // been appended. With stored values below 9999, passing the range check means
                     // the lower name was found. Its own row then falls inside the range, so the
                     // list is not empty.
-                    sqlcolordiscount = sqlcolordiscount.Substring(0, sqlcolordiscount.Length - 1) + ")";
+                    sqlcolorfilter = sqlcolorfilter.Substring(0, sqlcolorfilter.Length - 1) + ")";
 
                     // Same construction for clarity. The bounds are ClarityValue, and the
                     // collected ids are RecIDs that match sr.ClarityID.
-                    string sqlclaritydiscount = "sr.ClarityID in (";
+                    string sqlclarityfilter = "sr.ClarityID in (";
 
                     // Inclusive bounds on ClarityValue, as for colour.
                     cmd.CommandText = "SELECT [RecID] From [DiamondClarity] Where [ClarityValue] >= @ClarityFromValue and [ClarityValue] <= @ClarityToValue";
@@ -241,12 +241,12 @@ namespace ValteVex
                     rder = cmd.ExecuteReader();
                     while (rder.Read())
                     {
-                        sqlclaritydiscount += int.Parse(rder["RecID"].ToString()) + ",";
+                        sqlclarityfilter += int.Parse(rder["RecID"].ToString()) + ",";
                     }
                     rder.Close();
                     // Same trailing-comma cut as for colour, relying on the lower clarity's own
                     // row being in the range.
-                    sqlclaritydiscount = sqlclaritydiscount.Substring(0, sqlclaritydiscount.Length - 1) + ")";
+                    sqlclarityfilter = sqlclarityfilter.Substring(0, sqlclarityfilter.Length - 1) + ")";
 
                     // Every colour in the table is mapped from RecID to ColorName, not only the
                     // requested range, so any ColorID a price row carries can be printed.
@@ -278,7 +278,7 @@ namespace ValteVex
                     // The helper returns SQL text, not a value. It is appended verbatim after the
                     // last AND of the price query, so it must be a complete boolean condition that
                     // is valid inside that query.
-                    string sqljihuitiao = GetColorlessDiamondThatYearLatestDateRange(shape, HistoryDate);
+                    string sqldaterange = GetColorlessDiamondThatYearLatestDateRange(shape, HistoryDate);
                         
                     // Each basic-factor row is joined to its source price, which carries shape,
                     // colour and clarity, and to its display weight bracket. The colour, clarity
@@ -293,12 +293,12 @@ namespace ValteVex
                                 FROM [ColorlessDiamondBasicFactor] as bf
                                 inner join [ColorlessDiamondSourcePrice] as sr on bf.[SourcePriceRecordID] = sr.RecID
                                 inner join [DiamondWeightRangeDisplay] as wtdis on bf.DisplayWeightRangeID = wtdis.RecID
-                                where sr.ShapeID = @ShapeID and " + sqlcolordiscount + " and " + sqlclaritydiscount + " and bf.DisplayWeightRangeID in " + recid_able_weightrange + " AND " + sqljihuitiao;
+                                where sr.ShapeID = @ShapeID and " + sqlcolorfilter + " and " + sqlclarityfilter + " and bf.DisplayWeightRangeID in " + recidweightrange + " AND " + sqldaterange;
 
                     // Clearing drops the clarity range parameters left from the last lookup,
                     // leaving only @ShapeID.
                     cmd.Parameters.Clear();
-                    cmd.Parameters.Add(new SqlParameter("@ShapeID", recid_able_shape));
+                    cmd.Parameters.Add(new SqlParameter("@ShapeID", recidshape));
 
                     // rder stays open on conn for the whole loop, including the calls to
                     // GetCutGradeDisPC and GetBlueFluorescenceFactorPC. The query has no ORDER BY,

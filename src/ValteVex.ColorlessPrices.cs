@@ -120,7 +120,7 @@ namespace ValteVex
                 weighto = Math.Floor(Math.Round(weighto * 100, 6)) / 100;
                 int weightIDFrom = 0;
                 int weightIDTo = 0;
-                string commaString = "(0,";
+                string weightRangeIDList = "(0,";
                 // A single weight is passed as both bounds to find the one display range that
                 // contains it.
                 cmdMM.CommandText = "SELECT [RecID] From [DiamondWeightRangeDisplay] Where [WeightFrom] <= @WeightFrom AND [WeightTo] >= @WeightTo";
@@ -148,15 +148,15 @@ namespace ValteVex
                 // starts with 0, which no range has, so it stays valid SQL when nothing is added.
                 for (int u = weightIDFrom; u <= weightIDTo && weightfrom <= weighto; u++)
                 {
-                    commaString = commaString + u + ",";
+                    weightRangeIDList = weightRangeIDList + u + ",";
                 }
                 // Removes the trailing comma.
-                commaString = commaString.Substring(0, commaString.Length - 1);
-                commaString = commaString + ")";
+                weightRangeIDList = weightRangeIDList.Substring(0, weightRangeIDList.Length - 1);
+                weightRangeIDList = weightRangeIDList + ")";
 
                 // The date filter is appended after AND and already ends with the statement's
                 // ORDER BY.
-                string sevenDayInString = GetColorlessDiamondLatestDateRange(shape);
+                string dateRangeFilter = GetColorlessDiamondLatestDateRange(shape);
 
                 cmdMM.CommandText = "SELECT bf.[FinalLowPrice]" + System.Environment.NewLine +
                                     "    ,bf.[FinalHighPrice]" + System.Environment.NewLine +
@@ -172,7 +172,7 @@ namespace ValteVex
                                     "Left join [DiamondClarity] as cl on sr.ClarityID = cl.RecID" + System.Environment.NewLine +
                                     "Left join [ColorlessDiamondColor] as co on sr.ColorID = co.RecID" + System.Environment.NewLine +
                                     "Left join [DiamondShape] as sh on sr.ShapeID = sh.RecID" + System.Environment.NewLine +
-                                    "where sh.ShapeName = @ShapeName and co.ColorValue >= @colorFromValue and co.ColorValue <= @colorToValue and cl.ClarityValue >= @clarityFromValue and cl.ClarityValue <= @clarityToValue and bf.DisplayWeightRangeID in " + commaString + " AND " + sevenDayInString;
+                                    "where sh.ShapeName = @ShapeName and co.ColorValue >= @colorFromValue and co.ColorValue <= @colorToValue and cl.ClarityValue >= @clarityFromValue and cl.ClarityValue <= @clarityToValue and bf.DisplayWeightRangeID in " + weightRangeIDList + " AND " + dateRangeFilter;
                 cmdMM.Parameters.Clear();
                 cmdMM.Parameters.Add(new SqlParameter("@ShapeName", shape));
                 cmdMM.Parameters.Add(new SqlParameter("@colorFromValue", colorValueFrom));
@@ -232,11 +232,11 @@ namespace ValteVex
             SqlDataReader drMM = cmdMM.ExecuteReader();
             string latestFromDate = "";
 
-            string vv2 = "";
+            string nextMonthDate = "";
             if (drMM.Read())
             {
                 latestFromDate = DateTime.Parse(drMM["DateAdded"].ToString()).ToShortDateString();
-                vv2 = DateTime.Parse(drMM["DateAdded"].ToString()).AddMonths(1).ToShortDateString();
+                nextMonthDate = DateTime.Parse(drMM["DateAdded"].ToString()).AddMonths(1).ToShortDateString();
             }
             drMM.Close();
             cnMM.Close();
@@ -247,7 +247,7 @@ namespace ValteVex
             // Same filter as GetColorlessDiamondThatYearLatestDateRange, for the calendar month of
             // the shape's latest price date over all years.
             string[] from = latestFromDate.Split('/');
-            string[] to = vv2.Split('/');
+            string[] to = nextMonthDate.Split('/');
 
             strReturn = "(sr.[DateAdded] >= '" + from[0] + "/1/" + from[2] + "' AND sr.[DateAdded] < '" + to[0] + "/1/" + to[2] + "') order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             return strReturn;
@@ -275,13 +275,13 @@ namespace ValteVex
             SqlDataReader drMM = cmdMM.ExecuteReader();
             string latestFromDate = "";
 
-            string vv2 = "";
+            string nextMonthDate = "";
             if (drMM.Read())
             {
                 // The date goes through ToString and back through Parse, so it only round-trips
                 // when both use the same current culture.
                 latestFromDate = DateTime.Parse(drMM["DateAdded"].ToString()).ToShortDateString();
-                vv2 = DateTime.Parse(drMM["DateAdded"].ToString()).AddMonths(1).ToShortDateString();
+                nextMonthDate = DateTime.Parse(drMM["DateAdded"].ToString()).AddMonths(1).ToShortDateString();
             }
             drMM.Close();
             cnMM.Close();
@@ -290,7 +290,7 @@ namespace ValteVex
             if (latestFromDate.Length == 0)
                 return "1 = 0 order by bf.DisplayWeightRangeID, ColorID, ClarityID";
             string[] from = latestFromDate.Split('/');
-            string[] to = vv2.Split('/');
+            string[] to = nextMonthDate.Split('/');
 
             // Builds the filter for the calendar month holding the latest price date of that year.
             // For a latest date of 3/17/2014 it yields DateAdded >= '3/1/2014' and < '4/1/2014',
