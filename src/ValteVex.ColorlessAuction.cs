@@ -122,29 +122,29 @@ namespace ValteVex
                     dr.Close();
                 }
 
-                string where2 = "";
+                string priceFilter = "";
 
                 // Option 1 filters on the total price and option 2 on the price per carat. Any
                 // other value applies no price filter, although @PriceFrom and @PriceTo are still
                 // added as parameters.
                 if (PriceSearchOption == 1)
                 {
-                    where2 = " And [TotalPrice] >= @PriceFrom And [TotalPrice] <= @PriceTo";
+                    priceFilter = " And [TotalPrice] >= @PriceFrom And [TotalPrice] <= @PriceTo";
                 }
                 else if (PriceSearchOption == 2)
                 {
-                    where2 = " And [PricePerCara] >= @PriceFrom And [PricePerCara] <= @PriceTo";
+                    priceFilter = " And [PricePerCara] >= @PriceFrom And [PricePerCara] <= @PriceTo";
                 }
 
-                string where4 = GetLocationFilter(Location);
+                string locationFilter = GetLocationFilter(Location);
 
-                string where5 = GetItemTypeFilter(ItemType);
+                string itemTypeFilter = GetItemTypeFilter(ItemType);
 
-                string where6 = GetShapeFilter(Shape);
+                string shapeFilter = GetShapeFilter(Shape);
 
-                string where7 = GetAuctionFilter(Auction);
+                string auctionFilter = GetAuctionFilter(Auction);
 
-                string where8 = GetDesignerFilter(Designer);
+                string designerFilter = GetDesignerFilter(Designer);
 
                 string strOrderBy = " order by [Weight]";
                 // "clarity" and "color" sort by the numeric grade rank from the lookup tables, not
@@ -184,8 +184,8 @@ namespace ValteVex
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo 
                             And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo
                             And [Weight] >= @WeightFrom and [Weight] <= @WeightTo and cl.[ClarityValue] >= @ClarityValueFrom and cl.[ClarityValue] <= @ClarityValueTo and c.[ColorValue] >= @ColorValueFrom and c.[ColorValue] <= @ColorValueTo
-                            " + where2 + where4 + where5 +
-                            where6 + where7 + where8 + strOrderBy +
+                            " + priceFilter + locationFilter + itemTypeFilter +
+                            shapeFilter + auctionFilter + designerFilter + strOrderBy +
                             "";
 
                 cmd.Parameters.Clear();
@@ -263,11 +263,11 @@ namespace ValteVex
                     AuctionColorlessDiamondData acdd = new AuctionColorlessDiamondData();
                     acdd.CountryOfOrigin = countryOfOrigin;
                     acdd.AuctionDate = auctionDate;
-                    acdd.City = location;
+                    acdd.Location = location;
                     acdd.Lot = lot;
                     acdd.ItemType = itemType;
                     acdd.ItemDescription = itemDescription;
-                    acdd.Provenance = designer;
+                    acdd.Designer = designer;
                     acdd.DiamondType = diamondType;
                     acdd.Shape = shape;
                     acdd.Weight = weight;
@@ -285,7 +285,7 @@ namespace ValteVex
                     acdd.HighEstimatePrice = highEstimatePrice;
                     acdd.Auction = auction;
                     acdd.SellNumber = sellNumber;
-                    acdd.Provenance2 = comments;
+                    acdd.Comments = comments;
                     acdd.Enhancement = enhancement;
                     // A null HasPair counts as false.
                     acdd.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
@@ -370,12 +370,12 @@ namespace ValteVex
                         }
 
                         strBuffer = (strBuffer
-                             + data.CountryOfOrigin + ";" + data.AuctionDate + ";" + data.City + ";" + data.Lot + ";"
-                             + data.ItemType + ";" + data.ItemDescription + ";" + data.Provenance + ";" + data.DiamondType + ";" + data.Shape + ";"
+                             + data.CountryOfOrigin + ";" + data.AuctionDate + ";" + data.Location + ";" + data.Lot + ";"
+                             + data.ItemType + ";" + data.ItemDescription + ";" + data.Designer + ";" + data.DiamondType + ";" + data.Shape + ";"
                              + data.Weight + ";" + data.Color + ";" + data.Clarity + ";" + data.CutGrade + ";" + data.Polish + ";"
                              + data.Symmetry + ";" + data.Fluorescence + ";" + data.Cert + ";" + data.CertNumber + ";" + data.PricePerCara + ";"
                              + data.TotalPrice + ";" + data.LowEstimatePrice + ";" + data.HighEstimatePrice + ";" + data.Auction + ";"
-                             + data.SellNumber + ";" + data.Provenance2 + ";" + data.Enhancement + Environment.NewLine);
+                             + data.SellNumber + ";" + data.Comments + ";" + data.Enhancement + Environment.NewLine);
                         bFirst = false;
                     }
                     dictData.Remove(dataList[i].PricePerCara + "-" + dataList[i].Lot);
@@ -468,11 +468,11 @@ namespace ValteVex
                 AuctionColorlessDiamondData acdd = new AuctionColorlessDiamondData();
                 acdd.CountryOfOrigin = countryOfOrigin;
                 acdd.AuctionDate = auctionDate;
-                acdd.City = location;
+                acdd.Location = location;
                 acdd.Lot = lot;
                 acdd.ItemType = itemType;
                 acdd.ItemDescription = itemDescription;
-                acdd.Provenance = designer;
+                acdd.Designer = designer;
                 acdd.DiamondType = diamondType;
                 acdd.Shape = shape;
                 acdd.Weight = weight;
@@ -490,7 +490,7 @@ namespace ValteVex
                 acdd.HighEstimatePrice = highEstimatePrice;
                 acdd.Auction = auction;
                 acdd.SellNumber = sellNumber;
-                acdd.Provenance2 = comments;
+                acdd.Comments = comments;
                 acdd.Enhancement = enhancement;
                 acdd.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
                 acdd.RecID = int.Parse(dr["RecID"].ToString());
@@ -579,11 +579,11 @@ namespace ValteVex
                 afcdd.Intensity = intensity;
                 afcdd.Dominant = dominant;
                 afcdd.AuctionDate = auctionDate;
-                afcdd.City = location;
+                afcdd.Location = location;
                 afcdd.Lot = lot;
                 afcdd.ItemType = itemType;
                 afcdd.ItemDescription = itemDescription;
-                afcdd.Provenance = designer;
+                afcdd.Designer = designer;
                 afcdd.Shape = shape;
                 afcdd.Weight = weight;
                 afcdd.Clarity = clarity;
@@ -595,7 +595,7 @@ namespace ValteVex
                 afcdd.HighEstimatePrice = highEstimatePrice;
                 afcdd.Auction = auction;
                 afcdd.SellNumber = sellNumber;
-                afcdd.Provenance2 = comments;
+                afcdd.Comments = comments;
                 afcdd.DiamondType = diamondType;
                 afcdd.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
                 afcdd.RecID = int.Parse(dr["RecID"].ToString());

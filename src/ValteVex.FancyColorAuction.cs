@@ -22,14 +22,14 @@ namespace ValteVex
                 {
                     cmd.Connection = conn;
                     cmd.CommandType = System.Data.CommandType.Text;
-                    double TotalPrice1 = double.Parse(TotalPrice, NumberStyles.Currency);
+                    double Price = double.Parse(TotalPrice, NumberStyles.Currency);
 
                     cmd.CommandText = "SELECT *\r\n" +
                         "                        FROM [AuctionColorGemstones] \r\n" +
                         "                        where [Lot] = @Lot And [TotalPrice] >= @TotalPrice And [TotalPrice] < @TotalPrice + 1";
                     cmd.Parameters.Clear();
                     cmd.Parameters.Add(new SqlParameter("@Lot", Lot));
-                    cmd.Parameters.Add(new SqlParameter("@TotalPrice", TotalPrice1));
+                    cmd.Parameters.Add(new SqlParameter("@TotalPrice", Price));
 
                     using (SqlDataReader dr = cmd.ExecuteReader())
                     {
@@ -37,11 +37,11 @@ namespace ValteVex
                         {
                             string CountryOfOrigin = dr["CountryOfOrigin"] == DBNull.Value ? "" : dr["CountryOfOrigin"].ToString();
                             string AuctionDate = dr["AuctionDate"] == DBNull.Value ? "" : DateTime.Parse(dr["AuctionDate"].ToString()).ToShortDateString();
-                            string City = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
-                            string Lot1 = dr["Lot"] == DBNull.Value ? "" : dr["Lot"].ToString();
+                            string Location = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
+                            string lot = dr["Lot"] == DBNull.Value ? "" : dr["Lot"].ToString();
                             string ItemType = dr["ItemType"] == DBNull.Value ? "" : dr["ItemType"].ToString();
                             string ItemDescription = dr["ItemDescription"] == DBNull.Value ? "" : dr["ItemDescription"].ToString();
-                            string Provenance = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString();
+                            string Designer = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString();
                             string GemstoneType = dr["GemstoneType"] == DBNull.Value ? "" : dr["GemstoneType"].ToString();
                             string Shape = dr["Shape"] == DBNull.Value ? "" : dr["Shape"].ToString();
                             string Weight = dr["Weight"] == DBNull.Value ? "" : dr["Weight"].ToString();
@@ -52,7 +52,7 @@ namespace ValteVex
                             string Cert = dr["Cert"] == DBNull.Value ? "" : dr["Cert"].ToString();
                             string CertNumber = dr["CertNumber"] == DBNull.Value ? "" : dr["CertNumber"].ToString();
                             string PricePerCara = dr["PricePerCara"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["PricePerCara"].ToString()));
-                            string TotalPrice2 = dr["TotalPrice"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["TotalPrice"].ToString()));
+                            string totalPrice = dr["TotalPrice"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["TotalPrice"].ToString()));
                             string LowEstimatePrice = dr["LowEstimatePrice"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["LowEstimatePrice"].ToString()));
                             string HighEstimatePrice = dr["HighEstimatePrice"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["HighEstimatePrice"].ToString()));
                             string Auction = dr["Auction"] == DBNull.Value ? "" : dr["Auction"].ToString();
@@ -62,38 +62,38 @@ namespace ValteVex
 
                             if (PricePerCara.Length > 0)
                                 PricePerCara = PricePerCara.Substring(0, PricePerCara.Length - 3);
-                            if (TotalPrice2.Length > 0)
-                                TotalPrice2 = TotalPrice2.Substring(0, TotalPrice2.Length - 3);
+                            if (totalPrice.Length > 0)
+                                totalPrice = totalPrice.Substring(0, totalPrice.Length - 3);
 
-                            AuctionColorGemStoneData data1 = new AuctionColorGemStoneData();
-                            data1.CountryOfOrigin = CountryOfOrigin;
-                            data1.AuctionDate = AuctionDate;
-                            data1.City = City;
-                            data1.Lot = Lot1;
-                            data1.ItemType = ItemType;
-                            data1.ItemDescription = ItemDescription;
-                            data1.Provenance = Provenance;
-                            data1.GemstoneType = GemstoneType;
-                            data1.Shape = Shape;
-                            data1.Weight = Weight;
-                            data1.Color = Color;
-                            data1.Hue = Hue;
-                            data1.Tone = Tone;
-                            data1.Enhancement = Enhancement;
-                            data1.Clarity = Clarity;
-                            data1.Cert = Cert;
-                            data1.CertNumber = CertNumber;
-                            data1.PricePerCara = PricePerCara;
-                            data1.TotalPrice = TotalPrice2;
-                            data1.LowEstimatePrice = LowEstimatePrice;
-                            data1.HighEstimatePrice = HighEstimatePrice;
-                            data1.Auction = Auction;
-                            data1.SellNumber = SellNumber;
-                            data1.Provenance2 = Comments;
-                            data1.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
-                            data1.RecID = int.Parse(dr["RecID"].ToString());
+                            AuctionColorGemStoneData data = new AuctionColorGemStoneData();
+                            data.CountryOfOrigin = CountryOfOrigin;
+                            data.AuctionDate = AuctionDate;
+                            data.Location = Location;
+                            data.Lot = lot;
+                            data.ItemType = ItemType;
+                            data.ItemDescription = ItemDescription;
+                            data.Designer = Designer;
+                            data.GemstoneType = GemstoneType;
+                            data.Shape = Shape;
+                            data.Weight = Weight;
+                            data.Color = Color;
+                            data.Hue = Hue;
+                            data.Tone = Tone;
+                            data.Enhancement = Enhancement;
+                            data.Clarity = Clarity;
+                            data.Cert = Cert;
+                            data.CertNumber = CertNumber;
+                            data.PricePerCara = PricePerCara;
+                            data.TotalPrice = totalPrice;
+                            data.LowEstimatePrice = LowEstimatePrice;
+                            data.HighEstimatePrice = HighEstimatePrice;
+                            data.Auction = Auction;
+                            data.SellNumber = SellNumber;
+                            data.Comments = Comments;
+                            data.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
+                            data.RecID = int.Parse(dr["RecID"].ToString());
 
-                            result.Add(data1.RecID, data1);
+                            result.Add(data.RecID, data);
                         }
 
                         dr.Close();
@@ -145,21 +145,21 @@ namespace ValteVex
 
                         cmd.CommandText = "SELECT [ClarityValue] FROM [DiamondClarity] Where [ClarityName] = @ClarityName";
                         cmd.Parameters.Add(new SqlParameter("@ClarityName", ClarityFrom));
-                        SqlDataReader ddr0 = cmd.ExecuteReader();
-                        if (ddr0.Read())
+                        SqlDataReader drClarityFrom = cmd.ExecuteReader();
+                        if (drClarityFrom.Read())
                         {
-                            clarityValueFrom = int.Parse(ddr0["ClarityValue"].ToString());
+                            clarityValueFrom = int.Parse(drClarityFrom["ClarityValue"].ToString());
                         }
-                        ddr0.Close();
+                        drClarityFrom.Close();
 
                         cmd.Parameters.Clear();
                         cmd.Parameters.Add(new SqlParameter("@ClarityName", ClarityTo));
-                        SqlDataReader ddr1 = cmd.ExecuteReader();
-                        if (ddr1.Read())
+                        SqlDataReader drClarityTo = cmd.ExecuteReader();
+                        if (drClarityTo.Read())
                         {
-                            clarityValueTo = int.Parse(ddr1["ClarityValue"].ToString());
+                            clarityValueTo = int.Parse(drClarityTo["ClarityValue"].ToString());
                         }
-                        ddr1.Close();
+                        drClarityTo.Close();
                         #endregion
 
                         string locationFilter = GetLocationFilter(Location);
@@ -223,14 +223,14 @@ namespace ValteVex
                         string LongColor = "";
                         string Level = "";
                         string Intensity = "";
-                        string Dominant1 = "";
+                        string dominant = "";
                         string AuctionDate = "";
-                        string City = "";
+                        string location = "";
                         string Lot = "";
-                        string ItemType1 = "";
+                        string itemType = "";
                         string ItemDescription = "";
-                        string Designer1 = "";
-                        string Shape1 = "";
+                        string designer = "";
+                        string shape = "";
                         string Weight = "";
                         string Clarity = "";
                         string Cert = "";
@@ -251,20 +251,20 @@ namespace ValteVex
                             LowEstimatePrice = "";
                             Lot = "";
                             Weight = "";
-                            Designer1 = "";
+                            designer = "";
                             DiamondType = "";
 
                             LongColor = dr["LongColor"] == DBNull.Value ? "" : dr["LongColor"].ToString();
                             Level = dr["Level"] == DBNull.Value ? "" : dr["Level"].ToString();
                             Intensity = dr["Intensity"] == DBNull.Value ? "" : dr["Intensity"].ToString();
-                            Dominant1 = dr["Dominant"] == DBNull.Value ? "" : dr["Dominant"].ToString();
+                            dominant = dr["Dominant"] == DBNull.Value ? "" : dr["Dominant"].ToString();
                             AuctionDate = dr["AuctionDate"] == DBNull.Value ? "" : DateTime.Parse(dr["AuctionDate"].ToString()).ToShortDateString();
-                            City = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
+                            location = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
                             Lot = dr["Lot"] == DBNull.Value ? "" : dr["Lot"].ToString();
-                            ItemType1 = dr["ItemType"] == DBNull.Value ? "" : dr["ItemType"].ToString();
+                            itemType = dr["ItemType"] == DBNull.Value ? "" : dr["ItemType"].ToString();
                             ItemDescription = dr["ItemDescription"] == DBNull.Value ? "" : dr["ItemDescription"].ToString();
-                            Designer1 = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString().Replace("&", "");
-                            Shape1 = dr["Shape"] == DBNull.Value ? "" : dr["Shape"].ToString();
+                            designer = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString().Replace("&", "");
+                            shape = dr["Shape"] == DBNull.Value ? "" : dr["Shape"].ToString();
                             Weight = dr["Weight"] == DBNull.Value ? "" : dr["Weight"].ToString();
                             Clarity = dr["Clarity"] == DBNull.Value ? "" : dr["Clarity"].ToString();
                             Cert = dr["Cert"] == DBNull.Value ? "" : dr["Cert"].ToString();
@@ -288,48 +288,48 @@ namespace ValteVex
                                 Comments = DiamondType;
                             }
 
-                            AuctionFancyColorDiamondData data1 = new AuctionFancyColorDiamondData();
-                            data1.LongColor = LongColor;
-                            data1.Level = Level;
-                            data1.Intensity = Intensity;
-                            data1.Dominant = Dominant1;
-                            data1.AuctionDate = AuctionDate;
-                            data1.City = City;
-                            data1.Lot = Lot;
-                            data1.ItemType = ItemType1;
-                            data1.ItemDescription = ItemDescription;
-                            data1.Provenance = Designer1;
-                            data1.Shape = Shape1;
-                            data1.Weight = Weight;
-                            data1.Clarity = Clarity;
-                            data1.Cert = Cert;
-                            data1.CertNumber = CertNumber;
-                            data1.PricePerCara = PricePerCara;
-                            data1.TotalPrice = TotalPrice;
-                            data1.LowEstimatePrice = LowEstimatePrice;
-                            data1.HighEstimatePrice = HighEstimatePrice;
-                            data1.Auction = Auction;
-                            data1.SellNumber = SellNumber;
-                            data1.Provenance2 = Comments;
-                            data1.DiamondType = DiamondType;
-                            data1.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
-                            data1.RecID = int.Parse(dr["RecID"].ToString());
+                            AuctionFancyColorDiamondData data = new AuctionFancyColorDiamondData();
+                            data.LongColor = LongColor;
+                            data.Level = Level;
+                            data.Intensity = Intensity;
+                            data.Dominant = dominant;
+                            data.AuctionDate = AuctionDate;
+                            data.Location = location;
+                            data.Lot = Lot;
+                            data.ItemType = itemType;
+                            data.ItemDescription = ItemDescription;
+                            data.Designer = designer;
+                            data.Shape = shape;
+                            data.Weight = Weight;
+                            data.Clarity = Clarity;
+                            data.Cert = Cert;
+                            data.CertNumber = CertNumber;
+                            data.PricePerCara = PricePerCara;
+                            data.TotalPrice = TotalPrice;
+                            data.LowEstimatePrice = LowEstimatePrice;
+                            data.HighEstimatePrice = HighEstimatePrice;
+                            data.Auction = Auction;
+                            data.SellNumber = SellNumber;
+                            data.Comments = Comments;
+                            data.DiamondType = DiamondType;
+                            data.HasPair = dr["HasPair"] != DBNull.Value && bool.Parse(dr["HasPair"].ToString());
+                            data.RecID = int.Parse(dr["RecID"].ToString());
 
-                            if (dups.ContainsKey(data1.RecID))
+                            if (dups.ContainsKey(data.RecID))
                                 continue;
-                            dups.Add(data1.RecID, 1);
+                            dups.Add(data.RecID, 1);
 
-                            dataList.Add(data1);
+                            dataList.Add(data);
 
-                            if (pairDataPool.ContainsKey(data1.PricePerCara + "-" + data1.Lot))
+                            if (pairDataPool.ContainsKey(data.PricePerCara + "-" + data.Lot))
                             {
-                                pairDataPool[data1.PricePerCara + "-" + data1.Lot].Add(data1);
+                                pairDataPool[data.PricePerCara + "-" + data.Lot].Add(data);
                             }
                             else
                             {
-                                List<AuctionFancyColorDiamondData> pairList1 = new List<AuctionFancyColorDiamondData>();
-                                pairList1.Add(data1);
-                                pairDataPool.Add(data1.PricePerCara + "-" + data1.Lot, pairList1);
+                                List<AuctionFancyColorDiamondData> pairList = new List<AuctionFancyColorDiamondData>();
+                                pairList.Add(data);
+                                pairDataPool.Add(data.PricePerCara + "-" + data.Lot, pairList);
                             }
                         }
 
@@ -343,15 +343,15 @@ namespace ValteVex
 
                                 if (pairDataPool[item.PricePerCara + "-" + item.Lot].Count < pairData.Count)
                                 {
-                                    foreach (AuctionFancyColorDiamondData test in pairDataPool[item.PricePerCara + "-" + item.Lot])
+                                    foreach (AuctionFancyColorDiamondData pooled in pairDataPool[item.PricePerCara + "-" + item.Lot])
                                     {
-                                        if (pairData.ContainsKey(test.RecID))
-                                            pairData.Remove(test.RecID);
+                                        if (pairData.ContainsKey(pooled.RecID))
+                                            pairData.Remove(pooled.RecID);
                                     }
 
-                                    foreach (KeyValuePair<int, AuctionFancyColorDiamondData> item1 in pairData)
+                                    foreach (KeyValuePair<int, AuctionFancyColorDiamondData> pair in pairData)
                                     {
-                                        pairDataPool[item.PricePerCara + "-" + item.Lot].Add(item1.Value);
+                                        pairDataPool[item.PricePerCara + "-" + item.Lot].Add(pair.Value);
                                     }
                                 }
                             }
@@ -373,7 +373,7 @@ namespace ValteVex
                                     item.TotalPrice = "";
                                 }
 
-                                result += item.LongColor + ";" + item.Level + ";" + item.Intensity + ";" + item.Dominant + ";" + item.AuctionDate + ";" + item.Auction + ";" + item.City + ";" + item.Lot + ";" + item.ItemType + ";" + item.ItemDescription + ";" + item.Shape + ";" + item.Weight + ";" + item.Clarity + ";" + item.Cert + ";" + item.CertNumber + ";" + item.PricePerCara + ";" + item.TotalPrice + ";" + item.LowEstimatePrice + ";" + item.HighEstimatePrice + ";" + item.Provenance + ";" + item.Provenance2 + ";" + item.SellNumber + Environment.NewLine;
+                                result += item.LongColor + ";" + item.Level + ";" + item.Intensity + ";" + item.Dominant + ";" + item.AuctionDate + ";" + item.Auction + ";" + item.Location + ";" + item.Lot + ";" + item.ItemType + ";" + item.ItemDescription + ";" + item.Shape + ";" + item.Weight + ";" + item.Clarity + ";" + item.Cert + ";" + item.CertNumber + ";" + item.PricePerCara + ";" + item.TotalPrice + ";" + item.LowEstimatePrice + ";" + item.HighEstimatePrice + ";" + item.Designer + ";" + item.Comments + ";" + item.SellNumber + Environment.NewLine;
 
                                 isFirst = false;
                             }

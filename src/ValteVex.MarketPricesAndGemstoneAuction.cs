@@ -26,25 +26,25 @@ namespace ValteVex
             using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
-            SqlCommand drCMD = new SqlCommand();
-            drCMD.Connection = oConn;
-            drCMD.CommandType = CommandType.Text;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Connection = oConn;
+            cmd.CommandType = CommandType.Text;
 
             int clarityfromValue = 9999;
             int claritytoValue = 0;
 
-            drCMD.CommandText = "SELECT [ClarityValue] FROM [DiamondClarity] Where [ClarityName] = @ClarityName";
-            drCMD.Parameters.Add(new SqlParameter("@ClarityName", clarityfrom));
-            SqlDataReader dr = drCMD.ExecuteReader();
+            cmd.CommandText = "SELECT [ClarityValue] FROM [DiamondClarity] Where [ClarityName] = @ClarityName";
+            cmd.Parameters.Add(new SqlParameter("@ClarityName", clarityfrom));
+            SqlDataReader dr = cmd.ExecuteReader();
             if (dr.Read())
             {
                 clarityfromValue = int.Parse(dr["ClarityValue"].ToString());
             }
             dr.Close();
 
-            drCMD.Parameters.Clear();
-            drCMD.Parameters.Add(new SqlParameter("@ClarityName", clarityto));
-            dr = drCMD.ExecuteReader();
+            cmd.Parameters.Clear();
+            cmd.Parameters.Add(new SqlParameter("@ClarityName", clarityto));
+            dr = cmd.ExecuteReader();
             if (dr.Read())
             {
                 claritytoValue = int.Parse(dr["ClarityValue"].ToString());
@@ -54,9 +54,9 @@ namespace ValteVex
             int colorfromValue = 9999;
             int colortoValue = 0;
 
-            drCMD.CommandText = "SELECT [ColorValue] From [ColorlessDiamondColor] Where [ColorName] = @ColorName";
-            drCMD.Parameters.Add(new SqlParameter("@ColorName", colorfrom));
-            dr = drCMD.ExecuteReader();
+            cmd.CommandText = "SELECT [ColorValue] From [ColorlessDiamondColor] Where [ColorName] = @ColorName";
+            cmd.Parameters.Add(new SqlParameter("@ColorName", colorfrom));
+            dr = cmd.ExecuteReader();
 
             if (dr.Read())
             {
@@ -64,9 +64,9 @@ namespace ValteVex
             }
             dr.Close();
 
-            drCMD.Parameters.Clear();
-            drCMD.Parameters.Add(new SqlParameter("@ColorName", colorto));
-            dr = drCMD.ExecuteReader();
+            cmd.Parameters.Clear();
+            cmd.Parameters.Add(new SqlParameter("@ColorName", colorto));
+            dr = cmd.ExecuteReader();
             if (dr.Read())
             {
                 colortoValue = int.Parse(dr["ColorValue"].ToString());
@@ -79,7 +79,7 @@ namespace ValteVex
             }
             else
             {
-                drCMD.CommandText = @"SELECT sd.[Price]
+                cmd.CommandText = @"SELECT sd.[Price]
                                     ,cl.[RecID] as [ClarityID]
                                     ,cl.[ClarityName]
                                     ,co.[ColorName]
@@ -93,17 +93,17 @@ namespace ValteVex
                                 Left join [DiamondShape] as sh on sd.ShapeID = sh.RecID
                             where sh.ShapeName = @ShapeName and co.ColorValue >= @colorFromValue and co.ColorValue <= @colorToValue and cl.ClarityValue >= @clarityFromValue and cl.ClarityValue <= @clarityToValue and sd.[WeightTo] > @WeightFrom and sd.[WeightFrom] < @WeightTo";
 
-                drCMD.Parameters.Clear();
+                cmd.Parameters.Clear();
 
-                drCMD.Parameters.Add(new SqlParameter("@ShapeName", shape));
-                drCMD.Parameters.Add(new SqlParameter("@colorFromValue", colorfromValue));
-                drCMD.Parameters.Add(new SqlParameter("@colorToValue", colortoValue));
-                drCMD.Parameters.Add(new SqlParameter("@clarityFromValue", clarityfromValue));
-                drCMD.Parameters.Add(new SqlParameter("@clarityToValue", claritytoValue));
-                drCMD.Parameters.Add(new SqlParameter("@WeightFrom", weightfrom));
-                drCMD.Parameters.Add(new SqlParameter("@WeightTo", weighto));
+                cmd.Parameters.Add(new SqlParameter("@ShapeName", shape));
+                cmd.Parameters.Add(new SqlParameter("@colorFromValue", colorfromValue));
+                cmd.Parameters.Add(new SqlParameter("@colorToValue", colortoValue));
+                cmd.Parameters.Add(new SqlParameter("@clarityFromValue", clarityfromValue));
+                cmd.Parameters.Add(new SqlParameter("@clarityToValue", claritytoValue));
+                cmd.Parameters.Add(new SqlParameter("@WeightFrom", weightfrom));
+                cmd.Parameters.Add(new SqlParameter("@WeightTo", weighto));
 
-                dr = drCMD.ExecuteReader();
+                dr = cmd.ExecuteReader();
 
                 double priceValue = 0.00;
                 string sizemm = "";
@@ -145,11 +145,11 @@ namespace ValteVex
             using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
-            SqlCommand drCMD = new SqlCommand();
-            drCMD.Connection = oConn;
-            drCMD.CommandType = CommandType.Text;
-            drCMD.CommandText = "SELECT * from [AuctionMarketMemo] where [LotsOffer] = -1 order by [AuctionDate] desc";
-            SqlDataReader dr = drCMD.ExecuteReader();
+            SqlCommand cmd = new SqlCommand();
+            cmd.Connection = oConn;
+            cmd.CommandType = CommandType.Text;
+            cmd.CommandText = "SELECT * from [AuctionMarketMemo] where [LotsOffer] = -1 order by [AuctionDate] desc";
+            SqlDataReader dr = cmd.ExecuteReader();
 
             while (dr.Read())
             {
@@ -178,11 +178,11 @@ namespace ValteVex
             using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
-            SqlCommand drCMD = new SqlCommand();
-            drCMD.Connection = oConn;
-            drCMD.CommandType = CommandType.Text;
-            drCMD.CommandText = "SELECT * from [AuctionMarketMemo] where [LotsOffer] <> -1 order by [AuctionDate] desc";
-            SqlDataReader dr = drCMD.ExecuteReader();
+            SqlCommand cmd = new SqlCommand();
+            cmd.Connection = oConn;
+            cmd.CommandType = CommandType.Text;
+            cmd.CommandText = "SELECT * from [AuctionMarketMemo] where [LotsOffer] <> -1 order by [AuctionDate] desc";
+            SqlDataReader dr = cmd.ExecuteReader();
 
             while (dr.Read())
             {
@@ -220,13 +220,13 @@ namespace ValteVex
             using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
             oConn.Open();
 
-            SqlCommand drCMD = new SqlCommand();
-            drCMD.Connection = oConn;
-            drCMD.CommandType = CommandType.Text;
+            SqlCommand cmd = new SqlCommand();
+            cmd.Connection = oConn;
+            cmd.CommandType = CommandType.Text;
 
             string Result = "GemStone,Quality,Hue,Value" + System.Environment.NewLine;
 
-            drCMD.CommandText = @"SELECT   u.[HueValue]
+            cmd.CommandText = @"SELECT   u.[HueValue]
                                         ,s.[GemStoneName]
                                         ,q.[QualityName]
                                         ,h.[Value]
@@ -236,9 +236,9 @@ namespace ValteVex
                             Inner join [ColorGemStoneHue] as u on h.HueID = u.RecID
                             where s.[GemStoneName] = @GemStoneName";
 
-            drCMD.Parameters.Clear();
-            drCMD.Parameters.Add(new SqlParameter("@GemStoneName", Gemstone));
-            SqlDataReader drHue = drCMD.ExecuteReader();
+            cmd.Parameters.Clear();
+            cmd.Parameters.Add(new SqlParameter("@GemStoneName", Gemstone));
+            SqlDataReader drHue = cmd.ExecuteReader();
 
             while (drHue.Read())
             {
@@ -257,7 +257,7 @@ namespace ValteVex
 
             Result = Result + "GemStone,Quality,Clarity Range,Weight Range,Low Price,High Price" + System.Environment.NewLine;
 
-            drCMD.CommandText =
+            cmd.CommandText =
                 @"SELECT p.[LowPrice]
                                         ,p.[HighPrice]
                                         ,cl.[ClarityName]
@@ -271,10 +271,10 @@ namespace ValteVex
                             Inner join [ColorGemClarity] as cl on p.ClarityID = cl.RecID
                             where s.[GemStoneName] = @GemStoneName";
 
-            drCMD.Parameters.Clear();
-            drCMD.Parameters.Add(new SqlParameter("@GemStoneName", Gemstone));
+            cmd.Parameters.Clear();
+            cmd.Parameters.Add(new SqlParameter("@GemStoneName", Gemstone));
 
-            SqlDataReader drPrice = drCMD.ExecuteReader();
+            SqlDataReader drPrice = cmd.ExecuteReader();
 
             double price_low = 0.00;
             double price_high = 0.00;
@@ -321,9 +321,9 @@ namespace ValteVex
                 using SqlConnection oConn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
                 oConn.Open();
 
-                SqlCommand drCMD = new SqlCommand();
-                drCMD.Connection = oConn;
-                drCMD.CommandType = CommandType.Text;
+                SqlCommand cmd = new SqlCommand();
+                cmd.Connection = oConn;
+                cmd.CommandType = CommandType.Text;
 
                 if (WeightFrom > WeightTo | LotFrom > LotTo)
                 {
@@ -335,7 +335,7 @@ namespace ValteVex
                 string auctionFilter = GetAuctionFilter(Auction);
                 string gemstoneTypeFilter = GetGemstoneTypeFilter(GemStoneType);
                 string designerFilter = GetDesignerFilter(Designer);
-                string enhacementFilter = GetEnhancementFilter(Enhancement);
+                string enhancementFilter = GetEnhancementFilter(Enhancement);
                 string countryOriginFilter = GetCountryOriginFilter(CountryOrigin);
                 string itemTypeFilter = GetItemTypeFilter(ItemType);
 
@@ -363,7 +363,7 @@ namespace ValteVex
                     }
                 }
 
-                drCMD.CommandText =
+                cmd.CommandText =
                     @"SELECT *
                             FROM [AuctionColorGemstones]
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo
@@ -375,30 +375,30 @@ namespace ValteVex
                             + auctionFilter
                             + gemstoneTypeFilter
                             + designerFilter
-                            + enhacementFilter
+                            + enhancementFilter
                             + countryOriginFilter
                             + itemTypeFilter
                             + orderByFilter;
 
-                drCMD.Parameters.Clear();
-                drCMD.Parameters.Add(new SqlParameter("@AuctionDateFrom", AuctionDateFrom));
-                drCMD.Parameters.Add(new SqlParameter("@AuctionDateTo", AuctionDateTo));
-                drCMD.Parameters.Add(new SqlParameter("@LotFrom", LotFrom));
-                drCMD.Parameters.Add(new SqlParameter("@LotTo", LotTo));
-                drCMD.Parameters.Add(new SqlParameter("@WeightFrom", WeightFrom));
-                drCMD.Parameters.Add(new SqlParameter("@WeightTo", WeightTo));
-                drCMD.Parameters.Add(new SqlParameter("@PriceFrom", PriceFrom));
-                drCMD.Parameters.Add(new SqlParameter("@PriceTo", PriceTo));
+                cmd.Parameters.Clear();
+                cmd.Parameters.Add(new SqlParameter("@AuctionDateFrom", AuctionDateFrom));
+                cmd.Parameters.Add(new SqlParameter("@AuctionDateTo", AuctionDateTo));
+                cmd.Parameters.Add(new SqlParameter("@LotFrom", LotFrom));
+                cmd.Parameters.Add(new SqlParameter("@LotTo", LotTo));
+                cmd.Parameters.Add(new SqlParameter("@WeightFrom", WeightFrom));
+                cmd.Parameters.Add(new SqlParameter("@WeightTo", WeightTo));
+                cmd.Parameters.Add(new SqlParameter("@PriceFrom", PriceFrom));
+                cmd.Parameters.Add(new SqlParameter("@PriceTo", PriceTo));
 
-                SqlDataReader dr = drCMD.ExecuteReader();
+                SqlDataReader dr = cmd.ExecuteReader();
 
                 string CountryOfOrigin = "";
                 string AuctionDate = "";
-                string City = "";
+                string location = "";
                 string Lot = "";
                 string itemType = "";
                 string ItemDescription = "";
-                string Provenance = "";
+                string designer = "";
                 string gemstoneType = "";
                 string shape = "";
                 string Weight = "";
@@ -415,17 +415,17 @@ namespace ValteVex
                 string HighEstimatePrice = "";
                 string auction = "";
                 string SellNumber = "";
-                string Provenance2 = "";
+                string comments = "";
 
                 while (dr.Read())
                 {
                     CountryOfOrigin = "";
                     AuctionDate = "";
-                    City = "";
+                    location = "";
                     Lot = "";
                     itemType = "";
                     ItemDescription = "";
-                    Provenance = "";
+                    designer = "";
                     gemstoneType = "";
                     shape = "";
                     Weight = "";
@@ -442,15 +442,15 @@ namespace ValteVex
                     HighEstimatePrice = "";
                     auction = "";
                     SellNumber = "";
-                    Provenance2 = "";
+                    comments = "";
 
                     CountryOfOrigin = dr["CountryOfOrigin"] == DBNull.Value ? "" : dr["CountryOfOrigin"].ToString();
                     AuctionDate = dr["AuctionDate"] == DBNull.Value ? "" : DateTime.Parse(dr["AuctionDate"].ToString()).ToShortDateString();
-                    City = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
+                    location = dr["Location"] == DBNull.Value ? "" : dr["Location"].ToString();
                     Lot = dr["Lot"] == DBNull.Value ? "" : dr["Lot"].ToString();
                     itemType = dr["ItemType"] == DBNull.Value ? "" : dr["ItemType"].ToString();
                     ItemDescription = dr["ItemDescription"] == DBNull.Value ? "" : dr["ItemDescription"].ToString();
-                    Provenance = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString();
+                    designer = dr["Designer"] == DBNull.Value ? "" : dr["Designer"].ToString();
                     gemstoneType = dr["GemstoneType"] == DBNull.Value ? "" : dr["GemstoneType"].ToString();
                     shape = dr["Shape"] == DBNull.Value ? "" : dr["Shape"].ToString();
                     Weight = dr["Weight"] == DBNull.Value ? "" : dr["Weight"].ToString();
@@ -466,7 +466,7 @@ namespace ValteVex
                     HighEstimatePrice = dr["HighEstimatePrice"] == DBNull.Value ? "" : string.Format("{0:c}", double.Parse(dr["HighEstimatePrice"].ToString()));
                     auction = dr["Auction"] == DBNull.Value ? "" : dr["Auction"].ToString();
                     SellNumber = dr["SellNumber"] == DBNull.Value ? "" : dr["SellNumber"].ToString();
-                    Provenance2 = dr["Comments"] == DBNull.Value ? "" : dr["Comments"].ToString();
+                    comments = dr["Comments"] == DBNull.Value ? "" : dr["Comments"].ToString();
                     enhancement = dr["Enhancement"] == DBNull.Value ? "" : dr["Enhancement"].ToString();
 
                     if (PricePerCara.Length > 0)
@@ -482,11 +482,11 @@ namespace ValteVex
                     AuctionColorGemStoneData ag = new AuctionColorGemStoneData();
                     ag.CountryOfOrigin = CountryOfOrigin;
                     ag.AuctionDate = AuctionDate;
-                    ag.City = City;
+                    ag.Location = location;
                     ag.Lot = Lot;
                     ag.ItemType = itemType;
                     ag.ItemDescription = ItemDescription;
-                    ag.Provenance = Provenance;
+                    ag.Designer = designer;
                     ag.GemstoneType = gemstoneType;
                     ag.Shape = shape;
                     ag.Weight = Weight;
@@ -503,7 +503,7 @@ namespace ValteVex
                     ag.HighEstimatePrice = HighEstimatePrice;
                     ag.Auction = auction;
                     ag.SellNumber = SellNumber;
-                    ag.Provenance2 = Provenance2;
+                    ag.Comments = comments;
                     ag.HasPair = dr["HasPair"] == DBNull.Value ? false : bool.Parse(dr["HasPair"].ToString());
                     ag.RecID = int.Parse(dr["RecID"].ToString());
 
@@ -541,9 +541,9 @@ namespace ValteVex
                             }
                         }
 
-                        foreach (KeyValuePair<int, AuctionColorGemStoneData> paritem in Pairs)
+                        foreach (KeyValuePair<int, AuctionColorGemStoneData> pairItem in Pairs)
                         {
-                            acgDictionary[item.PricePerCara + "-" + item.Lot].Add(paritem.Value);
+                            acgDictionary[item.PricePerCara + "-" + item.Lot].Add(pairItem.Value);
                         }
                     }
                 }
@@ -558,10 +558,10 @@ namespace ValteVex
                         continue;
                     }
 
-                    bool fitstproduct = true;
+                    bool firstProduct = true;
                     foreach (AuctionColorGemStoneData gemitem in acgDictionary[acgList[i].PricePerCara + "-" + acgList[i].Lot])
                     {
-                        if (!fitstproduct)
+                        if (!firstProduct)
                         {
                             gemitem.PricePerCara = "";
                             gemitem.TotalPrice = "";
@@ -572,7 +572,7 @@ namespace ValteVex
                                 + ";"
                                 + gemitem.AuctionDate
                                 + ";"
-                                + gemitem.City
+                                + gemitem.Location
                                 + ";"
                                 + gemitem.Lot
                                 + ";"
@@ -580,7 +580,7 @@ namespace ValteVex
                                 + ";"
                                 + gemitem.ItemDescription
                                 + ";"
-                                + gemitem.Provenance
+                                + gemitem.Designer
                                 + ";"
                                 + gemitem.GemstoneType
                                 + ";"
@@ -614,10 +614,10 @@ namespace ValteVex
                                 + ";"
                                 + gemitem.SellNumber
                                 + ";"
-                                + gemitem.Provenance2
+                                + gemitem.Comments
                                 + System.Environment.NewLine;
 
-                        fitstproduct = false;
+                        firstProduct = false;
                     }
                     acgDictionary.Remove(acgList[i].PricePerCara + "-" + acgList[i].Lot);
                 }

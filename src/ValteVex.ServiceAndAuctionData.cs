@@ -175,11 +175,11 @@ namespace ValteVex
         private int _RecID;
         private string _CountryOfOrigin;
         private string _AuctionDate;
-        private string _City;
+        private string _Location;
         private string _Lot;
         private string _ItemType;
         private string _ItemDescription;
-        private string _Provenance;
+        private string _Designer;
         private string _GemstoneType;
         private string _Shape;
         private string _Weight;
@@ -195,7 +195,7 @@ namespace ValteVex
         private string _HighEstimatePrice;
         private string _Auction;
         private string _SellNumber;
-        private string _Provenance2;
+        private string _Comments;
         private string _Enhancement;
         /// <summary>
         /// Defaults to false when it is never set.
@@ -220,10 +220,10 @@ namespace ValteVex
             get { return _AuctionDate; }
             set { _AuctionDate = value; }
         }
-        public string City
+        public string Location
         {
-            get { return _City; }
-            set { _City = value; }
+            get { return _Location; }
+            set { _Location = value; }
         }
         public string Lot
         {
@@ -240,10 +240,10 @@ namespace ValteVex
             get { return _ItemDescription; }
             set { _ItemDescription = value; }
         }
-        public string Provenance
+        public string Designer
         {
-            get { return _Provenance; }
-            set { _Provenance = value; }
+            get { return _Designer; }
+            set { _Designer = value; }
         }
         public string GemstoneType
         {
@@ -320,10 +320,10 @@ namespace ValteVex
             get { return _SellNumber; }
             set { _SellNumber = value; }
         }
-        public string Provenance2
+        public string Comments
         {
-            get { return _Provenance2; }
-            set { _Provenance2 = value; }
+            get { return _Comments; }
+            set { _Comments = value; }
         }
         public string Enhancement
         {
@@ -349,11 +349,11 @@ namespace ValteVex
         private string _Intensity;
         private string _Dominant;
         private string _AuctionDate;
-        private string _City;
+        private string _Location;
         private string _Lot;
         private string _ItemType;
         private string _ItemDescription;
-        private string _Provenance;
+        private string _Designer;
         private string _Shape;
         private string _Weight;
         private string _Clarity;
@@ -365,7 +365,7 @@ namespace ValteVex
         private string _HighEstimatePrice;
         private string _Auction;
         private string _SellNumber;
-        private string _Provenance2;
+        private string _Comments;
         private string _DiamondType;
         /// <summary>
         /// Defaults to false when it is never set.
@@ -402,10 +402,10 @@ namespace ValteVex
             get { return _AuctionDate; }
             set { _AuctionDate = value; }
         }
-        public string City
+        public string Location
         {
-            get { return _City; }
-            set { _City = value; }
+            get { return _Location; }
+            set { _Location = value; }
         }
         public string Lot
         {
@@ -422,10 +422,10 @@ namespace ValteVex
             get { return _ItemDescription; }
             set { _ItemDescription = value; }
         }
-        public string Provenance
+        public string Designer
         {
-            get { return _Provenance; }
-            set { _Provenance = value; }
+            get { return _Designer; }
+            set { _Designer = value; }
         }
         public string Shape
         {
@@ -482,10 +482,10 @@ namespace ValteVex
             get { return _SellNumber; }
             set { _SellNumber = value; }
         }
-        public string Provenance2
+        public string Comments
         {
-            get { return _Provenance2; }
-            set { _Provenance2 = value; }
+            get { return _Comments; }
+            set { _Comments = value; }
         }
         public string DiamondType
         {
@@ -508,11 +508,11 @@ namespace ValteVex
         private int _RecID;
         private string _CountryOfOrigin;
         private string _AuctionDate;
-        private string _City;
+        private string _Location;
         private string _Lot;
         private string _ItemType;
         private string _ItemDescription;
-        private string _Provenance;
+        private string _Designer;
         private string _DiamondType;
         private string _Shape;
         private string _Weight;
@@ -530,7 +530,7 @@ namespace ValteVex
         private string _HighEstimatePrice;
         private string _Auction;
         private string _SellNumber;
-        private string _Provenance2;
+        private string _Comments;
         private string _Enhancement;
         /// <summary>
         /// Defaults to false when it is never set.
@@ -552,10 +552,10 @@ namespace ValteVex
             get { return _AuctionDate; }
             set { _AuctionDate = value; }
         }
-        public string City
+        public string Location
         {
-            get { return _City; }
-            set { _City = value; }
+            get { return _Location; }
+            set { _Location = value; }
         }
         public string Lot
         {
@@ -572,10 +572,10 @@ namespace ValteVex
             get { return _ItemDescription; }
             set { _ItemDescription = value; }
         }
-        public string Provenance
+        public string Designer
         {
-            get { return _Provenance; }
-            set { _Provenance = value; }
+            get { return _Designer; }
+            set { _Designer = value; }
         }
         public string DiamondType
         {
@@ -662,10 +662,10 @@ namespace ValteVex
             get { return _SellNumber; }
             set { _SellNumber = value; }
         }
-        public string Provenance2
+        public string Comments
         {
-            get { return _Provenance2; }
-            set { _Provenance2 = value; }
+            get { return _Comments; }
+            set { _Comments = value; }
         }
         public string Enhancement
         {
