@@ -1,7 +1,7 @@
 namespace ValteVex
 {
     using System;
-using System.Configuration;
+    using System.Configuration;
     using System.Data.SqlClient;
     using System.Web;
     using System.Web.Services;
@@ -14,11 +14,11 @@ using System.Configuration;
             bool found = false;
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT [UserName], [CompanyName], [ExpirationDate], [NumberOfCopy] FROM [Subscribers]
                                     Where [UserName] = @UserName";
@@ -34,7 +34,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -57,11 +57,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT * FROM [Subscribers]
                                     Where [UserName] = @UserName and [Password] = @Password";
@@ -119,7 +119,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -141,11 +141,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT * FROM [Subscribers]
                                     Where [UserName] = @UserName";
@@ -203,7 +203,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -220,11 +220,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT * FROM [Subscribers]
                                     Where [ExpirationDate] < @ExpireDate";
@@ -249,7 +249,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -266,11 +266,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT * FROM [Subscribers]
                                     Where [ExpirationDate] >= @ExpireDateFrom AND [ExpirationDate] < @ExpireDateTo";
@@ -289,15 +289,14 @@ using System.Configuration;
                     string ContactFirstName = rd["ContactFirstName"].ToString();
                     string ContactLastName = rd["ContactLastName"].ToString();
                     string Email = rd["Email"].ToString();
-                    DateTime dtExpirationDate = DateTime.Parse(rd["ExpirationDate"].ToString());
-                    string strExpirationDate = dtExpirationDate.ToShortDateString();
+                    string strExpirationDate = DateTime.Parse(rd["ExpirationDate"].ToString()).ToShortDateString();
 
                     res = res + Username + ";" + Password + ";" + CompanyName + ";" + TypeOfBusiness + ";" + ContactFirstName + ";" + ContactLastName + ";" + Email + ";" + strExpirationDate + Environment.NewLine;
                 }
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -314,11 +313,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Location] FROM [AuctionColorlessDiamonds] Order by [Location]";
 
@@ -336,7 +335,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -353,11 +352,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Auction] FROM [AuctionColorlessDiamonds] Order by [Auction]";
 
@@ -375,7 +374,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -392,11 +391,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Designer] FROM [AuctionColorlessDiamonds] Order by [Designer]";
 
@@ -414,7 +413,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -431,11 +430,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Shape] FROM [AuctionColorlessDiamonds] Order by [Shape]";
 
@@ -453,7 +452,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -470,11 +469,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [ItemType] FROM [AuctionColorlessDiamonds] Order by [ItemType]";
 
@@ -492,7 +491,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -509,11 +508,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [ItemType] FROM [AuctionColorGemstones] Order by [ItemType]";
 
@@ -531,7 +530,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -548,11 +547,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [ItemType] FROM [AuctionFancyColorDiamonds] Order by [ItemType]";
 
@@ -570,7 +569,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -587,11 +586,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Auction] FROM [AuctionColorGemstones] Order by [Auction]";
 
@@ -609,7 +608,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -626,11 +625,11 @@ using System.Configuration;
 
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Designer] FROM [AuctionColorGemstones]  Order by [Designer]";
 
@@ -648,7 +647,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -664,11 +663,11 @@ using System.Configuration;
             string res = "All" + Environment.NewLine;
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [CountryOfOrigin] FROM [AuctionColorGemstones] Order by [CountryOfOrigin]";
 
@@ -686,7 +685,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -702,11 +701,11 @@ using System.Configuration;
             string res = "";
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [GemstoneType] FROM [AuctionColorGemstones] Order by [GemstoneType]";
 
@@ -724,7 +723,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
@@ -740,11 +739,11 @@ using System.Configuration;
             string res = "All" + Environment.NewLine;
             try
             {
-                using SqlConnection cn_mysql = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
-                cn_mysql.Open();
+                using SqlConnection cn = new SqlConnection(ConfigurationManager.ConnectionStrings["MarketMonitor"].ConnectionString);
+                cn.Open();
 
                 SqlCommand cm = new SqlCommand();
-                cm.Connection = cn_mysql;
+                cm.Connection = cn;
                 cm.CommandType = System.Data.CommandType.Text;
                 cm.CommandText = @"SELECT distinct [Shape] FROM [AuctionColorGemstones] Order by [Shape]";
 
@@ -762,7 +761,7 @@ using System.Configuration;
 
                 rd.Close();
 
-                cn_mysql.Close();
+                cn.Close();
             }
             catch (Exception)
             {
