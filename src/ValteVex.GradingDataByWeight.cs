@@ -1,13 +1,12 @@
 namespace ValteVex
 {
     using System;
-using System.Configuration;
+    using System.Configuration;
     using System.Web.Services;
     using System.Data.SqlClient;
     using System.Data;
     using System.IO;
 
-    #region Class ValteVex
     public partial class ValteVex : System.Web.Services.WebService
     {
 
@@ -167,7 +166,5 @@ using System.Configuration;
             MyConnection.Close();
             return result;
         }
-
-    #endregion
     }
 }

@@ -24,8 +24,8 @@ namespace ValteVex
         {
             string ret = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br," +
                         "Color,Fluorescence,Clarity,Cut Grade,Heart,Arrow,Cert Comment,CertLink,GemprintImageLink,SarinImageLink,InscriptionImageLink,TopImageLink,BottomImageLink,BrilImageLink,SymImageLink,HeartImageLink,ArrowImageLink,360Video" + System.Environment.NewLine;
-            // Client 2714 alone gets a trailing Barcode column. The check at line 177 must use the
-            // same id, or its rows will no longer line up with this header.
+            // Client 2714 alone gets a trailing Barcode column. The check that ends each row must
+            // use the same id, or its rows will no longer line up with this header.
             if (cid == "2714")
             {
                 ret = "Ref No.,Cert No.,Weight,Shape,Length,Width,Depth,Depth%,Table%,Crown Ang.,Pav. Ang.,Girdle,Culet,Polish,Sym,Opt Sym,Opt Br," +
@@ -176,8 +176,8 @@ namespace ValteVex
                     if (System.IO.File.Exists(@"C:\Websites\ALRELIAImages\GCALimages\Certs\h\" + certnum + "h.jpg"))
                     {
                         // With no 360 page, the row ends in a trailing comma. That comma is the
-                        // empty 360Video field, and it lets the barcode at line 179 land in its
-                        // own column.
+                        // empty 360Video field, and it lets the barcode at the end of the row land
+                        // in its own column.
                         ret = ret + lotnum + "," + certnum + "," + weight +
                         "," + shapecut + "," + length + "," + width +
                         "," + depth + "," + TotalDepthPC + "," + TableSizePC + "," + CrownAngle + "," + PavilionAngle + "," + gridle + "," + culet + "," + polish + "," + Symmetry + "," + opt_symmetry_text + "," + Br_Grade_Text + "," + color + "," + fluorescence + "," + clarity + "," + CutGradeText + "," + HeartsGrade + "," + ArrowsGrade + "," + comments + ",http://images.gradinglab.example/GCALimages/Certs/ALRELIA" + certnum + ".jpg,http://images.gradinglab.example/ALRELIAImages/certs/g/" + certnum + "g.jpg,http://images.gradinglab.example/ALRELIAImages/certs/p/" + certnum + "p.gif,http://images.gradinglab.example/ALRELIAImages/certs/i/" + certnum + "i.jpg,http://images.gradinglab.example/GCALimages/Certs/t/" + certnum + "t.jpg,http://images.gradinglab.example/GCALimages/Certs/b/" + certnum + "b.jpg,http://images.gradinglab.example/GCALimages/Certs/br/" + certnum + "br.jpg,http://images.gradinglab.example/GCALimages/Certs/y/" + certnum + "y.jpg,http://images.gradinglab.example/GCALimages/Certs/h/" + certnum + "h.jpg,http://images.gradinglab.example/GCALimages/Certs/ar/" + certnum + "ar.jpg,";
@@ -266,8 +266,8 @@ namespace ValteVex
                     }
                 }
 
-                // The previous reader must be closed (line 261) before this call, because one
-                // connection allows only one open reader here.
+                // The previous reader must be closed (at the end of the loop) before this call,
+                // because one connection allows only one open reader here.
                 objReader = cmd.ExecuteReader();
 
                 if (objReader.Read())
@@ -367,7 +367,7 @@ namespace ValteVex
                                 }
                             }
 
-                            // These two parameters are added after the clear at line 307, so each
+                            // These two parameters are added after the clear above, so each
                             // metal and day gets exactly one @Metal, one @MetalDateFrom and one
                             // @MetalDateTo.
                             cmd.Parameters.Add(new System.Data.SqlClient.SqlParameter("@MetalDateFrom", StartDate.ToShortDateString()));
@@ -456,7 +456,7 @@ namespace ValteVex
                     string BillingCompanyName = (objReader["BillingCompanyName"] == System.DBNull.Value ? "" : objReader["BillingCompanyName"].ToString());
                     string BillingContactName = (objReader["BillingContactName"] == System.DBNull.Value ? "" : objReader["BillingContactName"].ToString());
                     // A NULL SubscriberType is reported as "1" rather than as an empty field.
-                    string SubscribeType = (objReader["SubscriberType"] == System.DBNull.Value ? "1" : objReader["SubscriberType"].ToString());
+                    string SubscriberType = (objReader["SubscriberType"] == System.DBNull.Value ? "1" : objReader["SubscriberType"].ToString());
 
                     // The first field echoes the caller's Username argument, not the stored value,
                     // so its case and spacing match the input.
@@ -470,7 +470,7 @@ namespace ValteVex
                                             + BillingState + ";"
                                             + BillingZip + ";"
                                             + BillingCountry + ";"
-                                            + SubscribeType + System.Environment.NewLine;
+                                            + SubscriberType + System.Environment.NewLine;
                 }
                 objReader.Close();
 

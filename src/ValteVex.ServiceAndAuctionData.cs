@@ -160,7 +160,7 @@ namespace ValteVex
             return functionReturnValue;
         }
 
-        #endregion subscription
+        #endregion
 
         
     }
