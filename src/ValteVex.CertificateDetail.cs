@@ -59,7 +59,7 @@ namespace ValteVex
                         // below do not apply.
                         CID = (dr["cid"] == DBNull.Value) ? 0 : int.Parse(dr["cid"].ToString());
                     }
-                    catch (Exception ex) {
+                    catch (Exception) {
                         CID = 0;
                     }
                     string Service = (dr["service"] == DBNull.Value) ? "n/a" : (dr["service"].ToString());
@@ -744,7 +744,7 @@ namespace ValteVex
                 // released in the finally block either way.
                 dr.Close();
     }
-            catch (Exception ex)
+            catch (Exception)
             {
                     // Any failure after the connection opens, including bad numeric or date text,
                     // a missing column or a failed image check, empties the whole result. The

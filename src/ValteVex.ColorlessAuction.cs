@@ -21,8 +21,7 @@ namespace ValteVex
         {
             try
             {
-                string strBaseURL = strURL;
-                WebRequest request = WebRequest.Create(strBaseURL);
+                WebRequest request = WebRequest.Create(strURL);
                 WebResponse response = request.GetResponse();
                 // Closing the response frees the connection even though its body is never read.
                 response.Close();

@@ -33,7 +33,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -64,7 +64,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -96,7 +96,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -128,7 +128,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -160,7 +160,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -213,7 +213,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -245,7 +245,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -277,7 +277,7 @@ namespace ValteVex
                 rReader.Close();
                 sqlCon.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 s = "";
             }
@@ -341,7 +341,7 @@ namespace ValteVex
 
                 Success = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Success = false;
             }
@@ -440,7 +440,7 @@ namespace ValteVex
 
                 Success = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Success = false;
             }
@@ -609,7 +609,7 @@ namespace ValteVex
 
                 Success = true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Success = false;
             }

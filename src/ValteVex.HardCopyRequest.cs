@@ -31,7 +31,7 @@ namespace ValteVex
             {
                 Dweight = double.Parse(weight.Trim());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 Dweight = 0.0;
             }
@@ -42,7 +42,7 @@ namespace ValteVex
             {
                 dPrice = double.Parse(Price.Trim());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 dPrice = 0.0;
             }
@@ -164,7 +164,7 @@ namespace ValteVex
                 else
                     ret = false;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 ret = false;
             }

@@ -11,8 +11,7 @@ namespace ValteVex
     public partial class ValteVex : System.Web.Services.WebService
     {
         /// <summary>
-        /// This extension is used for the certificate image link when the top image is missing, and
-        /// it must match the ".jpg" written in the other branch.
+        /// The extension of the certificate and jewelry image files that the links name.
         /// </summary>
         protected const string JPG_EXTENSION = ".jpg";
 
@@ -173,7 +172,7 @@ namespace ValteVex
                     color + "," +
                     Attribute + "," +
                     value +
-                    @",http://images.certlab.example/GCALimages/Certs/ALRELIA" + Cert_Number + @".jpg" +
+                    @",http://images.certlab.example/GCALimages/Certs/ALRELIA" + Cert_Number + JPG_EXTENSION +
                     @",http://images.certlab.example/GCALimages/Certs/t/" + Cert_Number + @"t.jpg" +
                     @",http://images.certlab.example/ALRELIAImages/certs/p/" + Cert_Number + "p.gif" +
                     @",http://images.certlab.example/ALRELIAImages/certs/UV-VIS/" + Cert_Number + @".png" +
@@ -275,7 +274,7 @@ namespace ValteVex
             string polish = "";
             string Symmetry = "";
             string finishgrade = "";
-            string symmertrytext = "";
+            string symmetrytext = "";
             string optBrPC = "";
             string brgradetext = "";
             string lpgradetext = "";
@@ -306,7 +305,7 @@ namespace ValteVex
                 polish = reader["polish"] == DBNull.Value ? "" : reader["polish"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 Symmetry = reader["Symmetry"] == DBNull.Value ? "" : reader["Symmetry"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 finishgrade = reader["Finish_Grade"] == DBNull.Value ? "" : reader["Finish_Grade"].ToString().Replace(",", "").Replace("\"", "").Trim();
-                symmertrytext = reader["opt_symmetry_text"] == DBNull.Value ? "" : reader["opt_symmetry_text"].ToString().Replace(",", "").Replace("\"", "").Trim();
+                symmetrytext = reader["opt_symmetry_text"] == DBNull.Value ? "" : reader["opt_symmetry_text"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 optBrPC = reader["Opt_Br_PC"] == DBNull.Value ? "" : reader["Opt_Br_PC"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 brgradetext = reader["Br_Grade_Text"] == DBNull.Value ? "" : reader["Br_Grade_Text"].ToString().Replace(",", "").Replace("\"", "").Trim();
                 lpgradetext = reader["LP_Grade"] == DBNull.Value ? "" : reader["LP_Grade"].ToString().Replace(",", "").Replace("\"", "").Trim();
@@ -347,7 +346,7 @@ namespace ValteVex
                 polish + "," +
                 Symmetry + "," +
                 finishgrade + "," +
-                symmertrytext + "," +
+                symmetrytext + "," +
                 optBrPC + "," +
                 brgradetext + "," +
                 lpgradetext + "," +
