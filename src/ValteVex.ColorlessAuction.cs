@@ -181,7 +181,7 @@ namespace ValteVex
                             Inner join [DiamondClarity] as cl on (a.[Clarity] = cl.[ClarityName] Or cl.[AltrName] like '%;' + a.[Clarity] + ';%')
                             Inner join [ColorlessDiamondColor] as c on (a.[Color] = c.[ColorName] Or c.[AltrName] like '%;' + a.[Color] + ';%')
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo 
-                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo
+                            And (TRY_CAST([Lot] AS int) IS NULL Or TRY_CAST([Lot] AS int) >= @LotFrom And TRY_CAST([Lot] AS int) <= @LotTo)
                             And [Weight] >= @WeightFrom and [Weight] <= @WeightTo and cl.[ClarityValue] >= @ClarityValueFrom and cl.[ClarityValue] <= @ClarityValueTo and c.[ColorValue] >= @ColorValueFrom and c.[ColorValue] <= @ColorValueTo
                             " + priceFilter + locationFilter + itemTypeFilter +
                             shapeFilter + auctionFilter + designerFilter + strOrderBy +

@@ -201,7 +201,7 @@ namespace ValteVex
                                 "                            FROM [AuctionFancyColorDiamonds] as a \r\n" +
                                 "                            Left join [DiamondClarity] as cl on (a.[Clarity] = cl.[ClarityName] Or cl.[AltrName] like '%;' + a.[Clarity] + ';%')\r\n" +
                                 "                            where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo \r\n" +
-                                "                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo\r\n" +
+                                "                            And (TRY_CAST([Lot] AS int) IS NULL Or TRY_CAST([Lot] AS int) >= @LotFrom And TRY_CAST([Lot] AS int) <= @LotTo)\r\n" +
                                 "                            And [Weight] >= @WeightFrom and [Weight] <= @WeightTo and ((cl.[ClarityValue] >= @ClarityValueFrom and cl.[ClarityValue] <= @ClarityValueTo) Or a.[Clarity] = '')\r\n" +
                                 "                            " + priceSearchOption + locationFilter + designerFilter + shapeFilter + auctionFilter + colorIntensityFilter + dominantFilter + itemTypeFilter +
                                 sortItem;

@@ -367,7 +367,7 @@ namespace ValteVex
                     @"SELECT *
                             FROM [AuctionColorGemstones]
                             where [AuctionDate] >= @AuctionDateFrom And [AuctionDate] <= @AuctionDateTo
-                            And CAST([Lot] AS int) >= @LotFrom And CAST([Lot] AS int) <= @LotTo
+                            And (TRY_CAST([Lot] AS int) IS NULL Or TRY_CAST([Lot] AS int) >= @LotFrom And TRY_CAST([Lot] AS int) <= @LotTo)
                             And [Weight] >= @WeightFrom and [Weight] <= @WeightTo"
                             + priceFilter
                             + locationFilter

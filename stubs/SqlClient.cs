@@ -84,7 +84,8 @@ namespace System.Data.SqlClient
         /// <summary>
         /// Rewrites what PostgreSQL cannot be taught: [Name] quoting outside string literals (names
         /// are matched without regard to case, as the schema's unquoted names fold to lower case),
-        /// and SELECT TOP n, which becomes LIMIT n at the end of the statement.
+        /// SELECT TOP n, which becomes LIMIT n at the end of the statement, and TRY_CAST(x AS int),
+        /// which becomes try_cast_int(x) from stubs/tsql.sql.
         /// </summary>
         internal static string Translate(string sql)
         {
@@ -116,7 +117,7 @@ namespace System.Data.SqlClient
             Match top = Regex.Match(text, @"^\s*SELECT\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
             if (top.Success)
                 text = "SELECT " + text.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
-            return text;
+            return Regex.Replace(text, @"TRY_CAST\(([^()]+?)\s+AS\s+int\)", "try_cast_int($1)", RegexOptions.IgnoreCase);
         }
     }
 

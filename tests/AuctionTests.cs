@@ -62,6 +62,9 @@ namespace ValteVex.Tests
             // A paired lot whose total price has cents still brings in its K stone.
             Sql(MM, "UPDATE AuctionColorlessDiamonds SET TotalPrice = 40000.50 WHERE Lot = '102'");
             Assert.Equal(new[] { "102:124", "102:125" }, Lots(Colorless(lotFrom: 102, lotTo: 102)));
+            // A lot that is not a whole number is answered whatever the lot range.
+            Sql(MM, "UPDATE AuctionColorlessDiamonds SET Lot = '104A' WHERE Lot = '104'");
+            Assert.Equal(new[] { "103:126", "103:127", "104A:128" }, Lots(Colorless(lotFrom: 103, lotTo: 103)));
         }
 
         [Fact]
@@ -108,6 +111,9 @@ namespace ValteVex.Tests
             Assert.Equal(new[] { "1:1" }, LotsAt(Fancy(1, 1), 7, 14));
             Sql(MM, "UPDATE AuctionFancyColorDiamonds SET TotalPrice = 20000.50 WHERE Lot = '2'");
             Assert.Equal(new[] { "2:2", "2:3" }, LotsAt(Fancy(2, 2), 7, 14));
+            // A lot that is not a whole number is answered whatever the lot range.
+            Sql(MM, "UPDATE AuctionFancyColorDiamonds SET Lot = '1A' WHERE Lot = '1'");
+            Assert.Equal(new[] { "1A:1", "2:2", "2:3" }, LotsAt(Fancy(2, 2), 7, 14));
         }
 
         [Fact]
@@ -127,6 +133,9 @@ namespace ValteVex.Tests
             Assert.Equal(new string[0], LotsAt(Gemstone(9, 20), 3, 16));
             Sql(MM, "UPDATE AuctionColorGemstones SET TotalPrice = 150000.50 WHERE Lot = '8'");
             Assert.Equal(new[] { "8:10", "8:11" }, LotsAt(Gemstone(8, 8), 3, 16));
+            // A paired lot that is not a whole number is answered whatever the lot range.
+            Sql(MM, "UPDATE AuctionColorGemstones SET Lot = '8A' WHERE Lot = '8'");
+            Assert.Equal(new[] { "8A:10", "8A:11" }, LotsAt(Gemstone(9, 20), 3, 16));
         }
 
         static string Gemstone(int lotFrom, int lotTo) =>
